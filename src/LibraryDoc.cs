@@ -1,9 +1,6 @@
 using QuataTro.Automation;
-using QuataTro.DataServices.DrawingServices;
-using QuataTro.DataServices.XmlDocServices;
 using QuataTro.DocumentView;
 using QuataTro.Util;
-using QuataTro.Util.UI;
 
 namespace QuataTro.UI.Library
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuataTro.DocumentView;
 using QuataTro.Automation;
-using QuataTro.DataServices.XmlDocServices;
 using QuataTro.Util;
 
 namespace QuataTro.UI.Library

@@ -1,0 +1,258 @@
+// Stand-in for the host program's system and workspace: the library containers of a workspace folder (one
+// folder each, holding Library.xml), the component descriptors of the install tree, the open views.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using QuataTro.Automation;
+using QuataTro.CommonInterfaces;
+using QuataTro.Config.ProductDef;
+using QuataTro.DocumentView;
+using QuataTro.UI.Sys;
+using QuataTro.Util;
+
+namespace QuataTro.Host
+{
+	/// <summary>
+	/// What the system knows of a library container without opening it.
+	/// </summary>
+	public class LibContainerInfo : ILibContainerInfo
+	{
+		private string m_Name;
+		private ComponentType m_LibType;
+		private Locator m_Location;
+
+		public LibContainerInfo(string name, ComponentType libType, Locator location)
+		{
+			m_Name = name;
+			m_LibType = libType;
+			m_Location = location;
+		}
+
+		public string Name { get { return m_Name; } }
+		public ComponentType LibType { get { return m_LibType; } }
+		public Locator Location { get { return m_Location; } }
+	}
+
+	public class ProductTypeInfo : IProductTypeInfo
+	{
+		private string m_Directory;
+
+		public ProductTypeInfo(string directory)
+		{
+			m_Directory = directory;
+		}
+
+		public string ProductDescription { get { return Path.GetFileName(m_Directory); } }
+		public string ProductDirectory { get { return m_Directory; } }
+
+		public IEnumerable Versions
+		{
+			get
+			{
+				List<string> versions = new List<string>();
+				foreach (string dir in Directory.GetDirectories(m_Directory))
+					versions.Add(Path.GetFileName(dir));
+				versions.Sort(StringComparer.Ordinal);
+				return versions;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Describes a library container to create: its name, kind, version and the versions installed.
+	/// </summary>
+	public class LibraryComponentDescriptor : ILibraryComponentDescriptor, IMultiProductComponentDescriptor
+	{
+		private string m_Name = "";
+		private string m_Version = "";
+		private string m_SubType = "";
+		private ComponentType m_LibraryType = ComponentType.LibraryContainer;
+		private IEnumerable m_Versions;
+
+		public string Name { get { return m_Name; } set { m_Name = value; } }
+		public string Version { get { return m_Version; } set { m_Version = value; } }
+		public ComponentType LibraryType { get { return m_LibraryType; } set { m_LibraryType = value; m_Versions = null; } }
+		public string SubType { get { return m_SubType; } set { m_SubType = value; } }
+
+		public IEnumerable Versions
+		{
+			get { return m_Versions ?? InstallInfo.Versions(m_LibraryType.ToString()); }
+		}
+
+		public void InitVersions(string key)
+		{
+			m_Versions = InstallInfo.Versions(key);
+		}
+
+		public IEnumerable ProductTypesInfo
+		{
+			get
+			{
+				List<IProductTypeInfo> products = new List<IProductTypeInfo>();
+				string dir = InstallInfo.ProductDirectory(m_LibraryType.ToString());
+				if (dir != null && Directory.Exists(dir))
+					foreach (string sub in Directory.GetDirectories(dir))
+						products.Add(new ProductTypeInfo(sub));
+				return products;
+			}
+		}
+
+		public void SetVersions(IProductTypeInfo product)
+		{
+			m_Versions = product.Versions;
+		}
+	}
+
+	public class HostSystem : ISystem, ISystemLibraries
+	{
+		private string m_WorkingDirectory;
+		private Dictionary<string, LibraryContainer> m_Added = new Dictionary<string, LibraryContainer>(StringComparer.OrdinalIgnoreCase);
+		private List<LibraryContainer> m_Open = new List<LibraryContainer>();
+		private string m_CustomerName = "";
+		private string m_Site = "";
+
+		/// <summary>
+		/// The system of a workspace folder; its System.xml, where present, gives the customer and site.
+		/// </summary>
+		public HostSystem(string workingDirectory)
+		{
+			m_WorkingDirectory = Path.GetFullPath(workingDirectory);
+			string file = Path.Combine(m_WorkingDirectory, "System.xml");
+			if (File.Exists(file))
+			{
+				XmlDocument doc = new XmlDocument();
+				doc.Load(file);
+				m_CustomerName = doc.DocumentElement.GetAttribute("Customer");
+				m_Site = doc.DocumentElement.GetAttribute("Site");
+			}
+		}
+
+		public string WorkingDirectory { get { return m_WorkingDirectory; } }
+		public string CustomerName { get { return m_CustomerName; } }
+		public string Site { get { return m_Site; } }
+		public ISystemLibraries Libraries { get { return this; } }
+
+		public Locator Location
+		{
+			get { return new Locator(Path.GetFileName(m_WorkingDirectory).Replace('.', '_')); }
+		}
+
+		public List<LibraryContainer> OpenComponents
+		{
+			get { return m_Open; }
+		}
+
+		private string FileOf(string name)
+		{
+			return Path.Combine(Path.Combine(m_WorkingDirectory, name), "Library.xml");
+		}
+
+		public bool Exists(string name)
+		{
+			return m_Added.ContainsKey(name) || File.Exists(FileOf(name));
+		}
+
+		/// <summary>
+		/// The registered library of that name, read from its file without opening it.
+		/// </summary>
+		public LibContainerInfo GetLibraryInfo(string name)
+		{
+			ComponentType type = ComponentType.Library;
+			if (File.Exists(FileOf(name)))
+			{
+				try
+				{
+					XmlDocument doc = new XmlDocument();
+					doc.Load(FileOf(name));
+					type = (ComponentType)Enum.Parse(typeof(ComponentType), doc.DocumentElement.GetAttribute("Type"));
+				}
+				catch (Exception)
+				{
+				}
+			}
+			return new LibContainerInfo(name, type, new Locator(Location, name));
+		}
+
+		public IComponentDescriptor GetComponentDescriptor(string name, ComponentType type)
+		{
+			LibraryComponentDescriptor descriptor = new LibraryComponentDescriptor();
+			descriptor.Name = name;
+			return descriptor;
+		}
+
+		public ILibraryContainer AddLibrary(IComponentDescriptor descriptor)
+		{
+			return null;
+		}
+
+		public void DeleteLibrary(string name)
+		{
+		}
+
+		public void Remove(string name)
+		{
+		}
+
+		public ISystemComponent OpenLibrary(string name, IErrorContext errorContext, object refer)
+		{
+			if (m_Added.ContainsKey(name))
+				return m_Added[name];
+			if (!File.Exists(FileOf(name)))
+				throw new GEException(ExceptionResources.CorruptConfigFile, FileOf(name));
+			LibraryContainer container = new LibraryContainer(this, name);
+			container.ErrorContext = errorContext;
+			container.Load();
+			m_Open.Add(container);
+			return container;
+		}
+
+		public void ReleaseComponent(ISystemComponent component, object refer)
+		{
+			m_Open.Remove(component as LibraryContainer);
+		}
+	}
+
+	/// <summary>
+	/// The host's workspace: its system, its components' proxies, and the view open for each.
+	/// </summary>
+	public class HostWorkspace : IWorkspace
+	{
+		private HostSystem m_System;
+		private ArrayList m_Components = new ArrayList();
+		private Hashtable m_Views = new Hashtable();
+
+		public HostWorkspace(string folder)
+		{
+			m_System = new HostSystem(folder);
+		}
+
+		public ISystem Sys { get { return m_System; } }
+		public IEnumerable Components { get { return m_Components; } }
+
+		public void AddComponent(ComponentProxy proxy)
+		{
+			proxy.m_Workspace = this;
+			m_Components.Add(proxy);
+		}
+
+		public void AddView(ComponentProxy proxy, IView view)
+		{
+			m_Views[view] = proxy;
+		}
+
+		public void RemoveView(IView view)
+		{
+			m_Views.Remove(view);
+		}
+
+		public IView FindView(ComponentProxy component)
+		{
+			foreach (DictionaryEntry entry in m_Views)
+				if (entry.Value == component)
+					return (IView)entry.Key;
+			return null;
+		}
+	}
+}
