@@ -85,10 +85,20 @@ namespace QuataTro.DocumentView
 		private List<IUndoRecord> m_UndoRecords = new List<IUndoRecord>();
 		private List<IUndoRecord> m_RedoRecords = new List<IUndoRecord>();
 		private bool m_Dirty;
+		private object m_Source;
 
 		public ChangeTrackingService(DocumentBase document)
 		{
 			m_Document = document;
+		}
+
+		/// <summary>
+		/// The view making the change now; the views are told with it as the sender.
+		/// </summary>
+		public object Source
+		{
+			get { return m_Source; }
+			set { m_Source = value; }
 		}
 
 		public List<IUndoRecord> UndoRecords
@@ -111,7 +121,7 @@ namespace QuataTro.DocumentView
 			m_UndoRecords.Insert(0, record);
 			m_RedoRecords.Clear();
 			m_Dirty = true;
-			m_Document.UpdateAllViews(null, record, UpdateFlag.ObjectModified | UpdateFlag.FrameWindowTextUpdate);
+			m_Document.UpdateAllViews(m_Source, record, UpdateFlag.ObjectModified | UpdateFlag.FrameWindowTextUpdate);
 		}
 
 		public void SetModifiedNoUndo()
@@ -126,7 +136,7 @@ namespace QuataTro.DocumentView
 		{
 			m_Dirty = true;
 			if (updateViews)
-				m_Document.UpdateAllViews(null, null, UpdateFlag.FrameWindowTextUpdate);
+				m_Document.UpdateAllViews(m_Source, null, UpdateFlag.FrameWindowTextUpdate);
 		}
 
 		public bool IsDirty()

@@ -73,17 +73,6 @@ namespace QuataTro.UI.SoftwareTree
 		}
 	}
 
-	public class SoftwareTreeControl : TreeView
-	{
-		public ArrayList GetSelectedDataObjects()
-		{
-			ArrayList objects = new ArrayList();
-			if (SelectedNode != null && SelectedNode.Tag != null)
-				objects.Add(SelectedNode.Tag);
-			return objects;
-		}
-	}
-
 	public class SoftwareControl : UserControl, IView, IVectorableUI, ISoftwareDetailViewHost
 	{
 		private SoftwareTreeControl m_Tree = new SoftwareTreeControl();
@@ -143,6 +132,14 @@ namespace QuataTro.UI.SoftwareTree
 		/// </summary>
 		public void RebuildTree()
 		{
+			RebuildTree(false);
+		}
+
+		/// <summary>
+		/// Rebuilds the tree; showDetail makes the detail area show the selected object afresh.
+		/// </summary>
+		public void RebuildTree(bool showDetail)
+		{
 			Locator selected = CurrentLocation != null ? CurrentLocation.Location : null;
 			m_Rebuilding = true;
 			m_Tree.BeginUpdate();
@@ -159,7 +156,11 @@ namespace QuataTro.UI.SoftwareTree
 				m_Rebuilding = false;
 			}
 			if (selected != null)
+			{
+				m_Rebuilding = !showDetail;
 				SelectNode(selected);
+				m_Rebuilding = false;
+			}
 		}
 
 		private static TreeNode CreateNode(ModelNode node)
@@ -211,6 +212,9 @@ namespace QuataTro.UI.SoftwareTree
 		{
 			if (m_Rebuilding)
 				return;
+			IHistoryLog history = FindForm() as IHistoryLog;
+			if (history != null && !history.HistoryGotoInProgress)
+				history.AddHistoryLocation(this);
 			ShowDetail(e.Node.Tag);
 		}
 
@@ -241,8 +245,16 @@ namespace QuataTro.UI.SoftwareTree
 				m_DetailView.SetDetailView(view, true);
 		}
 
+		/// <summary>
+		/// A change of the model rebuilds the tree; the detail view is made afresh unless it sent the change.
+		/// </summary>
 		public void OnUpdate(object sender, object hint, Enum flags)
 		{
+			UpdateFlag update = flags is UpdateFlag ? (UpdateFlag)flags : 0;
+			if (flags != null && (update & ~(UpdateFlag.FrameWindowTextUpdate | UpdateFlag.ErrorLogUpdate)) == 0)
+				return;
+			Control control = sender as Control;
+			RebuildTree(control == null || !m_DetailView.Contains(control));
 		}
 
 		void IView.Close() {}

@@ -113,7 +113,7 @@ namespace QuataTro.UI.Sys
 	/// <summary>
 	/// The host's editor window base: document, error log, title, navigation, bookmarks and File > Close.
 	/// </summary>
-	public class ComponentFrameWnd : Form, IComponentFrameWnd, IView
+	public partial class ComponentFrameWnd : Form, IComponentFrameWnd, IView
 	{
 		protected object m_RootDataObject;
 		protected IErrorContext m_ErrorContext;
@@ -231,13 +231,6 @@ namespace QuataTro.UI.Sys
 			Close();
 		}
 
-		protected void OnToggleBookmark(UICommand cmd) {}
-		protected void OnGotoNextBookmark(UICommand cmd) {}
-		protected void OnUpdateGotoNextBookmark(UICommand cmd) { cmd.Enabled = false; }
-		protected void OnGotoPreviousBookmark(UICommand cmd) {}
-		protected void OnUpdateGotoPreviousBookmark(UICommand cmd) { cmd.Enabled = false; }
-		protected void OnViewBookmarks(UICommand cmd) {}
-
 		protected bool CheckOKToSaveVersion()
 		{
 			return true;
@@ -271,57 +264,6 @@ namespace QuataTro.UI.Sys
 			QuataTro.Host.HostWorkspace workspace = m_Workspace as QuataTro.Host.HostWorkspace;
 			if (workspace != null)
 				workspace.RemoveView(this);
-		}
-	}
-
-	/// <summary>
-	/// Offers the installed versions when a component was saved with a version that is not installed.
-	/// </summary>
-	public class UpgradeComponentOnOpenForm : Form
-	{
-		private ComboBox m_Versions = new ComboBox();
-		private Label m_Message = new Label();
-		private string m_CurrentVersion;
-		private string m_Application;
-		private ComponentType m_ComponentType;
-		private string m_ComponentTypeName;
-
-		public UpgradeComponentOnOpenForm()
-		{
-			Text = "Upgrade";
-		}
-
-		public string CurrentVersion { set { m_CurrentVersion = value; } }
-		public string SetApplication { set { m_Application = value; } }
-		public ComponentType ComponentType { set { m_ComponentType = value; } }
-		public string ComponentTypeName { set { m_ComponentTypeName = value; } }
-
-		public string UpgradeVersion
-		{
-			get { return m_Versions.Text; }
-		}
-	}
-
-	/// <summary>
-	/// Searches the open components of the system for a name; the hits go to SearchResults.
-	/// </summary>
-	public class Finder : Form
-	{
-		private ISystem m_System;
-		private ISearchWindow m_Owner;
-		private SearchResults m_Results;
-
-		public Finder(ISystem system, ISearchWindow owner)
-		{
-			m_System = system;
-			m_Owner = owner;
-			Text = "Find";
-		}
-
-		public SearchResults SearchResults
-		{
-			get { return m_Results; }
-			set { m_Results = value; }
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Test helpers: a fresh copy of the sample workspace for each test, and the host's way of opening a library.
 using System;
 using System.IO;
+using System.Windows.Forms;
 using QuataTro.Host;
 using QuataTro.UI.Library;
 using Xunit;
@@ -50,6 +51,44 @@ namespace QuataTro.UI.Library.Tests
 		{
 			HostWorkspace workspace = new HostWorkspace(folder);
 			return (LibraryFrameWnd)Proxy(workspace, name).CreateViewer(null);
+		}
+
+		/// <summary>
+		/// Runs the action on the next modal window (dialog or message box) that opens.
+		/// </summary>
+		public static void Answer(Action<Form> action)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+				{
+					if (form.Modal && form.Visible)
+					{
+						timer.Dispose();
+						action(form);
+						return;
+					}
+				}
+			};
+			timer.Start();
+		}
+
+		/// <summary>
+		/// Clicks the button of the window whose text, without its mnemonic, is the given one.
+		/// </summary>
+		public static void Click(Control parent, string text)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				if (control is Button && control.Text.Replace("&", "") == text)
+				{
+					((Button)control).PerformClick();
+					return;
+				}
+				Click(control, text);
+			}
 		}
 	}
 }

@@ -331,7 +331,15 @@ namespace QuataTro.UI.Controller
 				return;
 			UndoRecord_Multiple record = new UndoRecord_Multiple(name);
 			record.UndoRecords.Add(new CallbackRecord(name, undo, redo));
-			Doc.CTS.SetModified(record);
+			Doc.CTS.Source = this;
+			try
+			{
+				Doc.CTS.SetModified(record);
+			}
+			finally
+			{
+				Doc.CTS.Source = null;
+			}
 		}
 
 		/// <summary>
@@ -409,7 +417,11 @@ namespace QuataTro.UI.Controller
 		private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
 		{
 			if (Doc != null)
+			{
+				Doc.CTS.Source = this;
 				Doc.CTS.SetModifiedNoUndo(true);
+				Doc.CTS.Source = null;
+			}
 			object row = SelectedObjects.Count > 0 ? SelectedObjects[0] : null;
 			Reload();
 			if (row != null)

@@ -204,13 +204,20 @@ namespace QuataTro.Host
 			LibraryContainer container = new LibraryContainer(this, name);
 			container.ErrorContext = errorContext;
 			container.Load();
+			container.CheckVersionOnOpen(errorContext);
+			container.WatchFile();
 			m_Open.Add(container);
 			return container;
 		}
 
 		public void ReleaseComponent(ISystemComponent component, object refer)
 		{
-			m_Open.Remove(component as LibraryContainer);
+			LibraryContainer container = component as LibraryContainer;
+			if (container != null)
+			{
+				container.StopWatching();
+				m_Open.Remove(container);
+			}
 		}
 	}
 

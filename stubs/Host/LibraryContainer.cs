@@ -275,18 +275,5 @@ namespace QuataTro.Host
 			}
 			m_ModificationTime = File.GetLastWriteTimeUtc(FilePath);
 		}
-
-		public bool Search(string text, HowToSearch howTo, SearchOptions options, SearchResults results)
-		{
-			return false;
-		}
-
-		public void Validate(ref IErrorContext errorContext)
-		{
-		}
-
-		public void Upgrade(string version, IErrorContext errorContext)
-		{
-		}
 	}
 }
