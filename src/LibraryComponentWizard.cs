@@ -26,6 +26,7 @@ namespace QuataTro.UI.Library
 		public LibraryComponentWizard(IWorkspace workspace)
 		{
 			m_Sys=workspace.Sys;
+			InitializeComponent();
 			this.Initialize();
 		}
 

@@ -182,17 +182,38 @@ namespace QuataTro.Host
 			return descriptor;
 		}
 
+		/// <summary>
+		/// Registers a new container, not yet saved, under the descriptor's name.
+		/// </summary>
 		public ILibraryContainer AddLibrary(IComponentDescriptor descriptor)
 		{
-			return null;
+			string name = descriptor.Name;
+			if (name.Length == 0)
+				throw new GEException(ExceptionResources.BlankName);
+			if (Exists(name))
+				throw new GEException(ExceptionResources.NameInUse, name);
+			LibraryContainer container = new LibraryContainer(this, name);
+			m_Added.Add(name, container);
+			return container;
 		}
 
+		/// <summary>
+		/// Removes the container's registration and its folder.
+		/// </summary>
 		public void DeleteLibrary(string name)
 		{
+			m_Added.Remove(name);
+			string dir = Path.Combine(m_WorkingDirectory, name);
+			if (Directory.Exists(dir))
+				Directory.Delete(dir, true);
 		}
 
+		/// <summary>
+		/// Drops the registration of a container added but not saved.
+		/// </summary>
 		public void Remove(string name)
 		{
+			m_Added.Remove(name);
 		}
 
 		public ISystemComponent OpenLibrary(string name, IErrorContext errorContext, object refer)

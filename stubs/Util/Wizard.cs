@@ -47,7 +47,8 @@ namespace QuataTro.Util
 			m_BackButton.Click += delegate { GoBack(); };
 			m_NextButton.Click += delegate { GoNext(); };
 			m_FinishButton.Click += delegate { Finish(); };
-			m_CancelButton.Click += delegate { Cancel(); };
+			m_CancelButton.DialogResult = DialogResult.Cancel;
+			CancelButton = m_CancelButton;
 			Controls.Add(m_PageArea);
 			Controls.Add(buttons);
 			Controls.Add(labelTitle);
@@ -125,9 +126,6 @@ namespace QuataTro.Util
 		{
 			m_Current = index;
 			WizardPage page = m_Pages[index];
-			m_PageArea.Controls.Clear();
-			m_PageArea.Controls.Add(page);
-			page.DoDataExchange(false);
 			labelTitle.Text = page.Title;
 			if (m_ShowPageNumbering)
 				labelTitle.Text += String.Format("  (page {0} of {1})", index + 1, m_Pages.Count);
@@ -136,6 +134,9 @@ namespace QuataTro.Util
 			m_NextButton.Enabled = !last;
 			m_FinishButton.Enabled = last;
 			AcceptButton = last ? m_FinishButton : m_NextButton;
+			m_PageArea.Controls.Clear();
+			m_PageArea.Controls.Add(page);
+			page.DoDataExchange(false);
 		}
 
 		private void GoNext()
@@ -171,11 +172,14 @@ namespace QuataTro.Util
 			Close();
 		}
 
-		private void Cancel()
+		/// <summary>
+		/// Closing other than by Finish (Cancel, Escape, the close box) cancels.
+		/// </summary>
+		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			OnCancel();
-			DialogResult = DialogResult.Cancel;
-			Close();
+			base.OnFormClosing(e);
+			if (!e.Cancel && DialogResult != DialogResult.OK)
+				OnCancel();
 		}
 
 		protected virtual bool OnFinish()
@@ -253,7 +257,8 @@ namespace QuataTro.Util
 
 	/// <summary>
 	/// Checks the controls registered with it: a required control with empty text is invalid and gets
-	/// the error provider's mark.
+	/// the error provider's mark. The check also runs when a control is first shown, and on a wizard
+	/// page its result enables the wizard's Next or Finish.
 	/// </summary>
 	public class ValidatorEx : Component
 	{
@@ -294,7 +299,16 @@ namespace QuataTro.Util
 		{
 			m_Required.Remove(control);
 			if (required)
+			{
 				m_Required.Add(control);
+				control.HandleCreated += delegate
+				{
+					Wizard wizard = control.FindForm() as Wizard;
+					int count = InvalidCount;
+					if (wizard != null)
+						wizard.NextOrFinishButton.Enabled = count == 0;
+				};
+			}
 		}
 
 		public void SetValidatorType(Control control, ValidatorTypeEx type) {}
