@@ -1,12 +1,8 @@
 // Stand-in for the host program's upgrade-on-open dialog (QuataTro.UI.Sys.UpgradeComponentOnOpenForm).
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using QuataTro.Automation;
-using QuataTro.DocumentView;
-using QuataTro.InternalInterfaces;
 using QuataTro.Util;
 
 namespace QuataTro.UI.Sys
@@ -18,6 +14,7 @@ namespace QuataTro.UI.Sys
 	{
 		private ComboBox m_Versions = new ComboBox();
 		private Label m_Message = new Label();
+		private Button m_OK = new Button();
 		private string m_CurrentVersion;
 		private string m_Application;
 		private ComponentType m_ComponentType;
@@ -26,6 +23,27 @@ namespace QuataTro.UI.Sys
 		public UpgradeComponentOnOpenForm()
 		{
 			Text = "Upgrade";
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			StartPosition = FormStartPosition.CenterParent;
+			MaximizeBox = false;
+			MinimizeBox = false;
+			ClientSize = new Size(380, 140);
+			m_Message.SetBounds(12, 12, 356, 52);
+			Label label = new Label();
+			label.Text = "Upgrade to version:";
+			label.SetBounds(12, 72, 120, 20);
+			m_Versions.DropDownStyle = ComboBoxStyle.DropDownList;
+			m_Versions.SetBounds(140, 70, 120, 21);
+			m_OK.Text = GlobalResources.OK;
+			m_OK.DialogResult = DialogResult.OK;
+			m_OK.SetBounds(212, 106, 75, 23);
+			Button cancel = new Button();
+			cancel.Text = "Cancel";
+			cancel.DialogResult = DialogResult.Cancel;
+			cancel.SetBounds(293, 106, 75, 23);
+			Controls.AddRange(new Control[] { m_Message, label, m_Versions, m_OK, cancel });
+			AcceptButton = m_OK;
+			CancelButton = cancel;
 		}
 
 		public string CurrentVersion { set { m_CurrentVersion = value; } }
@@ -36,6 +54,20 @@ namespace QuataTro.UI.Sys
 		public string UpgradeVersion
 		{
 			get { return m_Versions.Text; }
+		}
+
+		/// <summary>
+		/// Lists the installed versions of the product (the application's for a physical library), the latest chosen.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			string key = m_ComponentType == ComponentType.ctPhysical && !String.IsNullOrEmpty(m_Application) ? m_Application : m_ComponentType.ToString();
+			m_Versions.Items.AddRange(InstallInfo.Versions(key));
+			m_Versions.SelectedIndex = m_Versions.Items.Count - 1;
+			m_OK.Enabled = m_Versions.Items.Count > 0;
+			m_Message.Text = String.Format("This {0} library was saved with version {1} of {2}, which is not installed. "
+				+ "Choose an installed version to upgrade it to.", m_ComponentTypeName, m_CurrentVersion, m_Application);
+			base.OnLoad(e);
 		}
 	}
 }
