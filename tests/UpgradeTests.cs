@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using QuataTro.Automation;
 using QuataTro.Host;
 using QuataTro.Util;
@@ -8,9 +7,27 @@ using Xunit;
 
 namespace QuataTro.UI.Library.Tests
 {
-	public class UpgradeTests
+	public class UpgradeTests : IDisposable
 	{
-		private static string SetVersion(string from, string to)
+		public void Dispose()
+		{
+			Environment.SetEnvironmentVariable("QUATATRO_INSTALL_ROOT", null);
+		}
+
+		/// <summary>
+		/// A new install tree (a copy of the sample's when asked) that the program then uses.
+		/// </summary>
+		private static string NewInstall(bool copySample)
+		{
+			string root = Path.Combine(Path.GetTempPath(), "in-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(root);
+			if (copySample)
+				Sample.Copy(Path.Combine(Sample.SampleDirectory, "install"), root);
+			Environment.SetEnvironmentVariable("QUATATRO_INSTALL_ROOT", root);
+			return root;
+		}
+
+		private static string EditSample(string from, string to)
 		{
 			string ws = Sample.CopyWorkspace();
 			string file = Path.Combine(ws, "Sample", "Library.xml");
@@ -18,13 +35,15 @@ namespace QuataTro.UI.Library.Tests
 			return ws;
 		}
 
-		private static string RunWizard(LibraryFrameWnd frame)
+		private static string RunWizard(LibraryFrameWnd frame, Action<System.Windows.Forms.Form> next = null)
 		{
 			string page = null;
 			Sample.Answer(form =>
 			{
 				Sample.Click(form, "Next >");
 				page = ((Wizard)form).CurrentPage.Name;
+				if (next != null)
+					Sample.Answer(next);
 				Sample.Click(form, "Finish");
 			});
 			frame.CommandRouter.Execute("FileUpgrade");
@@ -48,7 +67,7 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void WithNoNewerVersionFinishChangesNothing()
 		{
-			using (LibraryFrameWnd frame = Sample.Open(SetVersion("1.0", "2.0"), "Sample"))
+			using (LibraryFrameWnd frame = Sample.Open(EditSample("1.0", "2.0"), "Sample"))
 			{
 				Assert.Equal("NoNewerVersionsPage", RunWizard(frame));
 				Assert.Equal("2.0", frame.LibraryContainer.ProductVersion);
@@ -59,34 +78,44 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void VersionsCompareAsOrdinalStrings()
 		{
-			string root = Path.Combine(Path.GetTempPath(), "in-" + Guid.NewGuid().ToString("N"));
+			string root = NewInstall(false);
 			foreach (string v in new[] { "9.0", "10.0" })
 			{
 				Directory.CreateDirectory(Path.Combine(root, "MarkVIe", v));
 				File.WriteAllText(Path.Combine(root, "MarkVIe", v, "Product.xml"), "<Product />");
 			}
-			Environment.SetEnvironmentVariable("QUATATRO_INSTALL_ROOT", root);
-			try
+			LibraryContainer container = new LibraryContainer(new HostSystem(root), "L");
+			container.LibraryType = ComponentType.ctPhysical;
+			container.Application = "MarkVIe";
+			foreach (string[] c in new[] { new[] { "9.0", "NoNewerVersionsPage" }, new[] { "10.0", "SelectNewerVersionPage" } })
 			{
-				LibraryContainer container = new LibraryContainer(new HostSystem(root), "L");
-				container.LibraryType = ComponentType.ctPhysical;
-				container.Application = "MarkVIe";
-				foreach (string[] c in new[] { new[] { "9.0", "NoNewerVersionsPage" }, new[] { "10.0", "SelectNewerVersionPage" } })
-				{
-					container.ProductVersion = c[0];
-					Assert.Equal(c[1], new LibraryUpgradeWizardIntroPage(new LibraryUpgradeWizard(container)).NextPageName);
-				}
+				container.ProductVersion = c[0];
+				Assert.Equal(c[1], new LibraryUpgradeWizardIntroPage(new LibraryUpgradeWizard(container)).NextPageName);
 			}
-			finally
+		}
+
+		[Fact]
+		public void UpgradeReferencesTheChosenExternalVersion()
+		{
+			string root = NewInstall(true);
+			foreach (string v in new[] { "1.0", "2.0" })
 			{
-				Environment.SetEnvironmentVariable("QUATATRO_INSTALL_ROOT", null);
+				string dir = Path.Combine(root, "MarkVIe", v, "External", "Ext", v);
+				Directory.CreateDirectory(dir);
+				File.WriteAllText(Path.Combine(dir, "Ext.xml"), "<FunctionLibrary Version=\"" + v + "\" />");
+			}
+			string ws = EditSample("<UserBlockLibrary ", "<Reference Path=\"MarkVIe/1.0/External/Ext/1.0/Ext.xml\" /><UserBlockLibrary ");
+			using (LibraryFrameWnd frame = Sample.Open(ws, "Sample"))
+			{
+				RunWizard(frame, box => Sample.Click(box, "OK"));
+				Assert.Equal("2.0", ((FunctionLibrary)frame.LibraryContainer.Libraries.Library("Ext")).ProductVersion);
 			}
 		}
 
 		[Fact]
 		public void VersionNotInstalledOffersTheUpgradeOnOpen()
 		{
-			string ws = SetVersion("Version=\"1.0\"", "Version=\"0.5\"");
+			string ws = EditSample("Version=\"1.0\"", "Version=\"0.5\"");
 			GEException ex = Assert.Throws<GEException>(() => Sample.Proxy(new HostWorkspace(ws), "Sample").LoadComponent(new ErrorContext(), null));
 			GEException inner = (GEException)ex.InnerException.InnerException;
 			Assert.Equal(ExceptionResources.ProductVersionNotInstalled, inner.ExceptionBaseText);

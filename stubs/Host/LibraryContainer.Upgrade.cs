@@ -45,7 +45,7 @@ namespace QuataTro.Host
 				m_Libraries.RemoveAt(i);
 				m_Libraries.Insert(i, upgraded);
 				errorContext.ReportError(upgraded.Location, ErrorType.Information,
-					String.Format("{0} {1} replaced by {2} ({3}).", library.Name, library.ProductVersion, upgraded.ProductVersion, path));
+					String.Format("{0} {1} replaced by {2} ({3}).", library.Name, library.ProductVersion, upgraded.ProductVersion, path.Substring(InstallInfo.RootInstallDirectory.Length + 1)));
 			}
 			foreach (IBlockLibraryInfo info in RequiredLibraries)
 			{
