@@ -67,6 +67,11 @@ namespace QuataTro.UI.Sys
 				if (item != null)
 					Navigate(item.Location);
 			};
+			m_HistoryList.DoubleClick += delegate
+			{
+				if (m_HistoryList.SelectedIndex >= 0)
+					HistoryPosition = m_HistoryList.SelectedIndex;
+			};
 		}
 
 		private static void AddList(TabPage page, ListBox list)
@@ -165,9 +170,13 @@ namespace QuataTro.UI.Sys
 				m_LogList.Items.Clear();
 		}
 
+		/// <summary>
+		/// Shows the Find Results tab, emptied for the search that is starting.
+		/// </summary>
 		public void ActivateSearchResultsTab()
 		{
 			m_Tabs.SelectedTab = m_FindPage;
+			m_FindList.Items.Clear();
 		}
 
 		public ISearchWindow SearchResults
@@ -212,14 +221,51 @@ namespace QuataTro.UI.Sys
 			AddHistoryLocation(locator, true);
 		}
 
+		/// <summary>
+		/// Adds the location shown as the newest entry (prepended: the entries newer than the current
+		/// position are dropped, and the current one is not repeated) or as the oldest.
+		/// </summary>
 		public void AddHistoryLocation(IVectorableUI locator, bool bPrepend)
 		{
+			ILocatable current = locator.CurrentLocation;
+			if (current == null)
+				return;
+			HistoryItem item = new HistoryItem(current.Location);
+			if (!bPrepend)
+				m_History.Add(item);
+			else if (m_HistoryPosition >= m_History.Count || !((HistoryItem)m_History[m_HistoryPosition]).Location.Equals(item.Location))
+			{
+				m_History.RemoveRange(0, Math.Min(m_HistoryPosition, m_History.Count));
+				m_History.Insert(0, item);
+				m_HistoryPosition = 0;
+			}
+			m_HistoryList.Items.Clear();
+			m_HistoryList.Items.AddRange(m_History.ToArray());
+			m_HistoryList.SelectedIndex = Math.Min(m_HistoryPosition, m_History.Count - 1);
 		}
 
+		/// <summary>
+		/// The entry shown, 0 the newest; setting it goes to that entry's location.
+		/// </summary>
 		public int HistoryPosition
 		{
 			get { return m_HistoryPosition; }
-			set { m_HistoryPosition = value; }
+			set
+			{
+				m_HistoryPosition = value;
+				if (value >= m_History.Count)
+					return;
+				m_HistoryGotoInProgress = true;
+				try
+				{
+					Navigate(((HistoryItem)m_History[value]).Location);
+				}
+				finally
+				{
+					m_HistoryGotoInProgress = false;
+				}
+				m_HistoryList.SelectedIndex = value;
+			}
 		}
 
 		public int HistoryCount

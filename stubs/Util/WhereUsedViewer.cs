@@ -43,6 +43,28 @@ namespace QuataTro.Util
 			Controls.Add(m_TreeView);
 			Controls.Add(m_BrowseButton);
 			Controls.Add(m_MessageLbl);
+			m_BrowseButton.Click += delegate { Browse(); };
+			m_TreeView.NodeMouseDoubleClick += delegate(object sender, TreeNodeMouseClickEventArgs e)
+			{
+				if (e.Node.Tag is ILocatable && m_ComponentFrame is ComponentFrameWnd)
+					((ComponentFrameWnd)m_ComponentFrame).NavigateTo(((ILocatable)e.Node.Tag).Location);
+			};
+		}
+
+		/// <summary>
+		/// Lets the user pick a symbol of the enclosing user block and shows where it is used.
+		/// </summary>
+		private void Browse()
+		{
+			PickSomethingDialog dlg = new PickSomethingDialog("Where Used", PickSomethingDialog.ViewModes.DetailView,
+				PickSomethingDialog.CheckBoxModes.NoCheckBoxes, false);
+			dlg.Message = "Pick the variable to show.";
+			foreach (IVariable variable in RootSymbolList)
+				dlg.ListViewItems.Add(variable.Name).Tag = variable;
+			if (dlg.ShowDialog(FindForm()) == DialogResult.OK)
+				foreach (ListViewItem item in dlg.ListViewItems)
+					if (item.Selected)
+						WhereUsedVariable = (IVariable)item.Tag;
 		}
 
 		public IComponentFrameWnd ComponentFrame
@@ -57,10 +79,25 @@ namespace QuataTro.Util
 			set { m_SysComponent = value; }
 		}
 
+		/// <summary>
+		/// The variable shown: the tree holds it with the places that use it.
+		/// </summary>
 		public IVariable WhereUsedVariable
 		{
 			get { return m_Variable; }
-			set { m_Variable = value; }
+			set
+			{
+				m_Variable = value;
+				m_TreeView.Nodes.Clear();
+				m_MessageLbl.Text = "";
+				if (value == null)
+					return;
+				bool foundFirstVariable = false;
+				TreeNode node = m_TreeView.Nodes.Add(value.FullName);
+				node.Tag = value;
+				PopulateSubTree(node, value, ref foundFirstVariable);
+				m_TreeView.ExpandAll();
+			}
 		}
 
 		protected virtual ISymbolList RootSymbolList
@@ -70,11 +107,32 @@ namespace QuataTro.Util
 
 		protected bool IsPinOutput(IPinVariable pin)
 		{
-			return false;
+			IControllerVariable variable = pin as IControllerVariable;
+			return variable != null && variable.VarDefUsage == VarDefUsage.Output;
 		}
 
+		/// <summary>
+		/// Adds below the node each variable whose connection leads to the variable, and their users in
+		/// turn; the first output found (the one that drives it) gets image 1 and sets foundFirstVariable.
+		/// </summary>
 		protected void PopulateSubTree(TreeNode node, IVariable variable, ref bool foundFirstVariable)
 		{
+			if (node.Level > 16)
+				return;
+			foreach (QuataTro.Host.ModelNode candidate in ((QuataTro.Host.ModelNode)variable).Container.AllNodes())
+			{
+				QuataTro.Host.Variable user = candidate as QuataTro.Host.Variable;
+				if (user == null || user.ResolveConnection() != variable)
+					continue;
+				TreeNode child = node.Nodes.Add(user.FullName);
+				child.Tag = user;
+				if (!foundFirstVariable && user is IPinVariable && IsPinOutput((IPinVariable)user))
+				{
+					child.ImageIndex = child.SelectedImageIndex = 1;
+					foundFirstVariable = true;
+				}
+				PopulateSubTree(child, user, ref foundFirstVariable);
+			}
 		}
 	}
 }
