@@ -53,6 +53,7 @@ namespace QuataTro.UI.Sys
 			AddList(m_LogPage, m_LogList);
 			AddList(m_HistoryPage, m_HistoryList);
 			AddList(m_FindPage, m_FindList);
+			m_FindList.DisplayMember = "Location";
 			m_Tabs.TabPages.AddRange(new TabPage[] { m_LogPage, m_HistoryPage, m_FindPage, m_WhereUsedPage });
 			Controls.Add(m_Tabs);
 			m_LogList.DoubleClick += delegate

@@ -35,7 +35,8 @@ namespace QuataTro.Util
 			m_BrowseButton = new Button();
 			m_BrowseButton.Name = "m_BrowseButton";
 			m_BrowseButton.Text = "Browse...";
-			m_BrowseButton.Dock = DockStyle.Right;
+			m_BrowseButton.SetBounds(4, 4, 80, 24);
+			Padding = new Padding(112, 0, 0, 0);
 			m_MessageLbl = new Label();
 			m_MessageLbl.Name = "m_MessageLbl";
 			m_MessageLbl.Dock = DockStyle.Bottom;
