@@ -123,11 +123,12 @@ namespace QuataTro.UI.Library
 									}
 									else
 									{
+										// The index is read before the removal, so undo puts the
+										// library back at its old position.
+										int index = libraryContainer.Libraries.IndexOf(newLibrary);
 										libraryContainer.Libraries.Remove(newLibrary);
-										// The index is read after the removal, so it reflects the
-										// list as it is now rather than the old position.
 										urrLRemove = new UndoRecord_ListRemove((string)ControllerUIResources.RemoveReference,
-											newLibrary, libraryContainer.Libraries, libraryContainer.Libraries.IndexOf(newLibrary), ChangeEffectLevel.Instance, null, null);
+											newLibrary, libraryContainer.Libraries, index, ChangeEffectLevel.Instance, null, null);
 										urm.UndoRecords.Add(urrLRemove);
 									}
 								}

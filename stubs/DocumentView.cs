@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using QuataTro.Util;
 
@@ -270,7 +271,27 @@ namespace QuataTro.DocumentView
 			if (item is MenuItem)
 				((MenuItem)item).Click += delegate { Execute(m_Tags[item] as string); };
 			else if (item is ToolBar)
+			{
 				((ToolBar)item).ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e) { Execute(m_Tags[e.Button] as string); };
+				if (Type.GetType("Mono.Runtime") != null)
+					((ToolBar)item).MouseDown += ToolBar_MouseDown;
+			}
+		}
+
+		/// <summary>
+		/// Mono's ToolBar raises ButtonDropDown only for a button with a DropDownMenu; Windows raises it for
+		/// a press on the arrow (13 pixels wide) of any drop-down button.
+		/// </summary>
+		private void ToolBar_MouseDown(object sender, MouseEventArgs e)
+		{
+			ToolBar bar = (ToolBar)sender;
+			foreach (ToolBarButton button in bar.Buttons)
+			{
+				Rectangle rect = button.Rectangle;
+				if (bar.DropDownArrows && button.Style == ToolBarButtonStyle.DropDownButton && button.DropDownMenu == null &&
+					button.Enabled && rect.Contains(e.Location) && e.X >= rect.Right - 13)
+					typeof(ToolBar).GetMethod("OnButtonDropDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(bar, new object[] { new ToolBarButtonClickEventArgs(button) });
+			}
 		}
 
 		public void AddHandler(string tag, UICommand.ExecuteHandler execute)

@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using QuataTro.Automation;
+using QuataTro.Util;
+using Xunit;
+
+namespace QuataTro.UI.Library.Tests
+{
+	public class SaveUndoTests
+	{
+		/// <summary>
+		/// A copy of the sample workspace whose Library.xml has the edit applied.
+		/// </summary>
+		private static string Workspace(Func<string, string> edit)
+		{
+			string folder = Sample.CopyWorkspace();
+			string file = Path.Combine(Path.Combine(folder, "Sample"), "Library.xml");
+			File.WriteAllText(file, edit(File.ReadAllText(file)));
+			return folder;
+		}
+
+		private static string WithBlock(string type, string xml)
+		{
+			return xml.Replace("Type=\"AND\"", "Type=\"" + type + "\"");
+		}
+
+		/// <summary>
+		/// Answers the next library browser: sets the first item's check, then clicks the button.
+		/// </summary>
+		private static void AnswerBrowser(bool check, string button)
+		{
+			Sample.Answer(delegate(Form form)
+			{
+				Assert.IsType<ExternalLibraryBrowser>(form);
+				CheckedListBox list = Find(form);
+				list.SetItemChecked(0, check);
+				Sample.Click(form, button);
+			});
+		}
+
+		private static CheckedListBox Find(Control parent)
+		{
+			foreach (Control control in parent.Controls)
+			{
+				CheckedListBox found = control as CheckedListBox ?? Find(control);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		[Fact]
+		public void ReferencingTheMissingBlocksLibraryAndSavingKeepsItOnReopen()
+		{
+			string folder = Workspace(xml => WithBlock("ADD", xml));
+			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
+			{
+				AnswerBrowser(true, "OK");
+				frame.Show();
+				Assert.EndsWith("*", frame.Text);
+				Assert.True(frame.CommandRouter.Execute("FileSave"));
+				Assert.False(frame.ComponentDoc.CTS.IsDirty());
+				Assert.Equal("Sample", frame.Text);
+			}
+			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
+				Assert.Equal(new[] { "StdBlocks", "Pumping", "MathBlocks" }, frame.LibraryContainer.Libraries.GetLibraries());
+		}
+
+		[Fact]
+		public void SaveIsOfferedOnlyWhenModifiedAndWritableAndAFailedWriteStaysModified()
+		{
+			string folder = Sample.CopyWorkspace();
+			string file = Path.Combine(Path.Combine(folder, "Sample"), "Library.xml");
+			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
+			{
+				Assert.False(frame.CommandRouter.QueryState("FileSave").Enabled);
+				frame.ComponentDoc.CTS.SetModifiedNoUndo();
+				Assert.True(frame.CommandRouter.QueryState("FileSave").Enabled);
+				File.Delete(file);
+				Directory.CreateDirectory(file);
+				bool shown = false;
+				Sample.Answer(delegate(Form box) { shown = true; Sample.Click(box, "OK"); });
+				Assert.True(frame.CommandRouter.Execute("FileSave"));
+				Assert.True(shown);
+				Assert.True(frame.ComponentDoc.CTS.IsDirty());
+				Directory.Delete(file);
+			}
+			File.Copy(Path.Combine(Path.Combine(Path.Combine(Sample.SampleDirectory, "workspace"), "Sample"), "Library.xml"), file);
+			File.SetAttributes(file, FileAttributes.ReadOnly);
+			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
+			{
+				frame.ComponentDoc.CTS.SetModifiedNoUndo();
+				Assert.False(frame.CommandRouter.QueryState("FileSave").Enabled);
+			}
+		}
+
+		[Fact]
+		public void UndoOfTheBrowsersRemovalPutsTheLibraryBackAtItsPlaceAndRedoRemovesItAgain()
+		{
+			string folder = Workspace(xml => xml.Replace("<UserBlockLibrary ", "<Reference Path=\"MarkVIe/1.0/MathBlocks/MathBlocks.xml\" />\n  <UserBlockLibrary "));
+			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
+			{
+				IBlockLibraries libraries = frame.LibraryContainer.Libraries;
+				AnswerBrowser(false, "OK");
+				IUndoRecordMultiple record = ExternalLibraryBrowser.DoLibraryBrowserDialog(frame.LibraryContainer, frame);
+				frame.ComponentDoc.CTS.SetModified(record);
+				Assert.Equal(new[] { "StdBlocks", "Pumping" }, libraries.GetLibraries());
+				Assert.True(frame.CommandRouter.Execute("EditUndo"));
+				Assert.Equal(new[] { "StdBlocks", "MathBlocks", "Pumping" }, libraries.GetLibraries());
+				Assert.True(frame.CommandRouter.Execute("EditRedo"));
+				Assert.Equal(new[] { "StdBlocks", "Pumping" }, libraries.GetLibraries());
+			}
+		}
+
+		[Fact]
+		public void CancellingTheBrowserOnABlockNotFoundChangesNothing()
+		{
+			using (LibraryFrameWnd frame = Sample.Open(Workspace(xml => WithBlock("ADD", xml)), "Sample"))
+			{
+				AnswerBrowser(true, "Cancel");
+				frame.Show();
+				Assert.Equal(new[] { "StdBlocks", "Pumping" }, frame.LibraryContainer.Libraries.GetLibraries());
+				Assert.False(frame.ComponentDoc.CTS.CanUndo());
+				Assert.False(frame.ComponentDoc.CTS.IsDirty());
+			}
+		}
+	}
+}
