@@ -67,6 +67,7 @@ namespace QuataTro.UI.Controller
 		private bool m_AllowCut = true;
 		private bool m_PrimaryOnlyOnAppend;
 		private bool m_Loading;
+		private bool m_Committing;
 
 		public event PropertyEditorValueChangedHandler ValueChanged;
 
@@ -247,8 +248,16 @@ namespace QuataTro.UI.Controller
 			m_Grid.AllowUserToDeleteRows = m_AllowCut && m_Remove != null;
 		}
 
+		/// <summary>
+		/// Reloads the rows; while a cell edit is being committed, once that is over.
+		/// </summary>
 		public override void Refresh()
 		{
+			if (m_Committing)
+			{
+				BeginInvoke(new MethodInvoker(Refresh));
+				return;
+			}
 			Reload();
 			base.Refresh();
 		}
@@ -372,6 +381,7 @@ namespace QuataTro.UI.Controller
 			DataGridViewRow row = m_Grid.Rows[e.RowIndex];
 			if (row.Tag == null)
 				return;
+			m_Committing = true;
 			try
 			{
 				SetValue(row.Tag, m_Columns[e.ColumnIndex], row.Cells[e.ColumnIndex].Value);
@@ -383,6 +393,7 @@ namespace QuataTro.UI.Controller
 				row.Cells[e.ColumnIndex].Value = CellValue(row.Tag, m_Columns[e.ColumnIndex]);
 				m_Loading = false;
 			}
+			m_Committing = false;
 		}
 
 		public List<object> SelectedObjects

@@ -26,9 +26,10 @@ namespace QuataTro.UI.Controller
 			m_Grid = new VariableDataGrid(typeof(IControllerVariable), document, null, "ControllerVariable");
 			m_Grid.Resources = resources;
 			m_Grid.Dock = DockStyle.Fill;
+			m_Grid.Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
 			Controls.Add(m_Grid);
 			Owner = owner;
-			ClientSize = new Size(640, 300);
+			ClientSize = new Size(900, 300);
 			StartPosition = FormStartPosition.CenterParent;
 			if (m_Document != null)
 				m_Document.Views.Add(this);

@@ -58,7 +58,7 @@ namespace QuataTro.Util
 			Label label = new Label();
 			label.Dock = DockStyle.Fill;
 			label.TextAlign = ContentAlignment.MiddleCenter;
-			label.Text = productName + Environment.NewLine + "Version " + Application.ProductVersion;
+			label.Text = productName + Environment.NewLine + "Version " + Application.ProductVersion.Split('+')[0];
 			Button ok = new Button();
 			ok.Text = GlobalResources.OK;
 			ok.DialogResult = DialogResult.OK;
@@ -170,7 +170,8 @@ namespace QuataTro.Util
 	}
 
 	/// <summary>
-	/// Adds one menu item per how-to guide file (Guides folder of the install tree) after the given item.
+	/// Adds one menu item per how-to guide file (Guides folder of the install tree) after the given item;
+	/// choosing one opens the file with the system's opener.
 	/// </summary>
 	public class HowToGuides
 	{
@@ -188,7 +189,20 @@ namespace QuataTro.Util
 			{
 				string path = file;
 				MenuItem item = new MenuItem(Path.GetFileNameWithoutExtension(file));
-				item.Click += delegate { Process.Start(path); };
+				item.Click += delegate
+				{
+					try
+					{
+						if (Environment.OSVersion.Platform == PlatformID.Unix)
+							Process.Start("xdg-open", "\"" + path + "\"");
+						else
+							Process.Start(path);
+					}
+					catch (Exception ex)
+					{
+						ExceptionMessageBox.Show(ex);
+					}
+				};
 				parent.Parent.MenuItems.Add(++index, item);
 			}
 		}
