@@ -1,7 +1,9 @@
 // The host's part: a workspace over a folder, and the calls that the host program makes on the plug-in's proxy.
 //   LibraryHost new <workspace folder>
 //   LibraryHost open <workspace folder> <library name>
+//   LibraryHost properties <workspace folder> <library name>
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using QuataTro.Automation;
 using QuataTro.DocumentView;
@@ -18,7 +20,7 @@ namespace LibraryHost
 		{
 			if (args.Length < 2 || (args[0] != "new" && args.Length < 3))
 			{
-				Console.Error.WriteLine("usage: LibraryHost new <workspace folder> | open <workspace folder> <library name>");
+				Console.Error.WriteLine("usage: LibraryHost new <workspace folder> | open|properties <workspace folder> <library name>");
 				return 2;
 			}
 			HostWorkspace workspace = new HostWorkspace(args[1]);
@@ -40,6 +42,20 @@ namespace LibraryHost
 						return 1;
 					workspace.AddView(proxy, (IView)frame);
 					Application.Run(frame);
+					return 0;
+				}
+				if (args[0] == "properties")
+				{
+					Console.WriteLine("{0} ({1}, {2}) at {3}: {4}, library container: {5}", proxy.GetName(), proxy.ComponentTypeName,
+						proxy.LibraryTypeName, proxy.Location, proxy.ComponentFilePath, proxy.IsLibraryContainer);
+					Form form = new Form();
+					form.Text = proxy.ComponentTypeName + " " + proxy.GetName();
+					form.Icon = Icon.FromHandle(proxy.GetBitmap().GetHicon());
+					PropertyGrid grid = new PropertyGrid();
+					grid.Dock = DockStyle.Fill;
+					grid.SelectedObject = proxy.Properties;
+					form.Controls.Add(grid);
+					Application.Run(form);
 					return 0;
 				}
 			}

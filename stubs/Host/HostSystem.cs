@@ -155,7 +155,8 @@ namespace QuataTro.Host
 		}
 
 		/// <summary>
-		/// The registered library of that name, read from its file without opening it.
+		/// The registered library of that name, read from its file without opening it; a physical library's kind is
+		/// its application where that names a kind.
 		/// </summary>
 		public LibContainerInfo GetLibraryInfo(string name)
 		{
@@ -167,6 +168,9 @@ namespace QuataTro.Host
 					XmlDocument doc = new XmlDocument();
 					doc.Load(FileOf(name));
 					type = (ComponentType)Enum.Parse(typeof(ComponentType), doc.DocumentElement.GetAttribute("Type"));
+					ComponentType application;
+					if (type == ComponentType.ctPhysical && Enum.TryParse(doc.DocumentElement.GetAttribute("Application"), out application))
+						type = application;
 				}
 				catch (Exception)
 				{

@@ -262,6 +262,7 @@ namespace QuataTro.Host
 				else
 					root.AppendChild(((UserBlockLibrary)library).Write(doc));
 			}
+			PauseWatching(true);
 			try
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
@@ -273,7 +274,10 @@ namespace QuataTro.Host
 					throw new GEException(e.Message);
 				throw;
 			}
-			m_ModificationTime = File.GetLastWriteTimeUtc(FilePath);
+			finally
+			{
+				PauseWatching(false);
+			}
 		}
 	}
 }

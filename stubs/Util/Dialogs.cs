@@ -34,7 +34,20 @@ namespace QuataTro.Util
 			set { m_Label.Text = value; }
 		}
 
-		public MessageBoxIcon UserIcon { set { } }
+		public MessageBoxIcon UserIcon
+		{
+			set
+			{
+				PictureBox picture = new PictureBox();
+				picture.Dock = DockStyle.Left;
+				picture.Width = 56;
+				picture.SizeMode = PictureBoxSizeMode.CenterImage;
+				picture.Image = (value == MessageBoxIcon.Error ? SystemIcons.Error : value == MessageBoxIcon.Warning ? SystemIcons.Warning
+					: value == MessageBoxIcon.Question ? SystemIcons.Question : SystemIcons.Information).ToBitmap();
+				if (value != MessageBoxIcon.None)
+					Controls.Add(picture);
+			}
+		}
 
 		public void AddButton(string text)
 		{
