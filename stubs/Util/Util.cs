@@ -94,7 +94,8 @@ namespace QuataTro.Util
 			string text = ex.Message;
 			for (Exception inner = ex.InnerException; inner != null; inner = inner.InnerException)
 				text += Environment.NewLine + inner.Message;
-			MessageBox.Show(owner, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			using (new WaitForm(WaitForm.Command.Hide))
+				MessageBox.Show(owner, text, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
 	}
 
@@ -270,13 +271,21 @@ namespace QuataTro.Util
 
 		private static WaitForm s_Current;
 		private WaitForm m_Hidden;
+		private bool m_HiddenWasVisible;
 		private Timer m_Timer;
 
+		/// <summary>
+		/// Hides the open wait window (or keeps it from showing) until this one is disposed.
+		/// </summary>
 		public WaitForm(Command command)
 		{
 			m_Hidden = s_Current;
-			if (m_Hidden != null && m_Hidden.Visible)
+			if (m_Hidden != null)
+			{
+				m_Hidden.m_Timer.Stop();
+				m_HiddenWasVisible = m_Hidden.Visible;
 				m_Hidden.Hide();
+			}
 		}
 
 		public WaitForm(Form owner, string message) : this(owner, message, 0) {}
@@ -309,7 +318,12 @@ namespace QuataTro.Util
 				if (s_Current == this)
 					s_Current = null;
 				if (m_Hidden != null && !m_Hidden.IsDisposed)
-					m_Hidden.Show();
+				{
+					if (m_HiddenWasVisible)
+						m_Hidden.Show();
+					else
+						m_Hidden.m_Timer.Start();
+				}
 			}
 			base.Dispose(disposing);
 		}
