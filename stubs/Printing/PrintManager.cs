@@ -1,12 +1,9 @@
-// Stand-in for the framework's printing library (QuataTro.Util.Printing), the diagram editor's printer
-// (BlockwarePrinter, QuataTro.UI.BlockwareEditor) and the shape drawing factory (QuataTro.GraphicView).
+// Stand-in for the framework's printing library (QuataTro.Util.Printing): the print job (PrintManager) with its
+// sections, pages and panels, table of contents, cross references, footer and the paper the profile gives.
 using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Printing;
-using System.Windows.Forms;
-using QuataTro.Automation;
-using QuataTro.UI.BlockwareEditor;
 
 namespace QuataTro.Util.Printing
 {
@@ -14,6 +11,11 @@ namespace QuataTro.Util.Printing
 
 	public class PrintProfile
 	{
+		public PrintProfile()
+		{
+			MarginLeft = MarginTop = MarginRight = MarginBottom = 0.5f;
+		}
+
 		public bool IsLandscape { get; set; }
 		public float MarginLeft { get; set; }
 		public float MarginTop { get; set; }
@@ -23,6 +25,11 @@ namespace QuataTro.Util.Printing
 
 	public class PrintFooter
 	{
+		/// <summary>
+		/// The height of the footer band under the printable area, in hundredths of an inch.
+		/// </summary>
+		public const int Height = 70;
+
 		public string Title { get; set; }
 		public string BuildMajorRevision { get; set; }
 		public string BuildMinorRevision { get; set; }
@@ -67,6 +74,9 @@ namespace QuataTro.Util.Printing
 		PrintSettings Settings { get; }
 	}
 
+	/// <summary>
+	/// The paper in hundredths of an inch; AdjustedMargins is the printable area inside the margins, above the footer.
+	/// </summary>
 	public class PrintPaperSettings
 	{
 		public Rectangle AdjustedMargins { get; set; }
@@ -81,16 +91,42 @@ namespace QuataTro.Util.Printing
 		public PrintPaperSettings PaperSettings { get { return m_Paper; } }
 	}
 
+	/// <summary>
+	/// The entries of the table of contents; an entry's level is the number of Indent calls not yet undone.
+	/// </summary>
 	public class PrintTableOfContents
 	{
-		public void AddEntry(string heading, string description, object target) {}
-		public void Indent() {}
-		public void UnIndent() {}
+		public class Entry
+		{
+			public string Heading;
+			public string Description;
+			public object Target;
+			public int Level;
+		}
+
+		private ArrayList m_Entries = new ArrayList();
+		private int m_Level;
+
+		public IList Entries { get { return m_Entries; } }
+
+		public void AddEntry(string heading, string description, object target)
+		{
+			Entry entry = new Entry();
+			entry.Heading = heading;
+			entry.Description = description;
+			entry.Target = target;
+			entry.Level = m_Level;
+			m_Entries.Add(entry);
+		}
+
+		public void Indent() { m_Level++; }
+		public void UnIndent() { m_Level--; }
 	}
 
 	public class PrintManager : IPrintManager
 	{
 		private ArrayList m_Sections = new ArrayList();
+		private PrintSection m_CurrentSection;
 		private PrintFooter m_Footer = new PrintFooter();
 		private PrintXRefMap m_XRefs = new PrintXRefMap();
 		private PrintTableOfContents m_TOC = new PrintTableOfContents();
@@ -107,9 +143,13 @@ namespace QuataTro.Util.Printing
 		public PrintSettings Settings { get { return m_Settings; } }
 		public bool IsLastPage { get; set; }
 
+		/// <summary>
+		/// The section being worked on; while the content is built, the last one added.
+		/// </summary>
 		public PrintSection CurrentSection
 		{
-			get { return m_Sections.Count > 0 ? (PrintSection)m_Sections[m_Sections.Count - 1] : null; }
+			get { return m_CurrentSection ?? (m_Sections.Count > 0 ? (PrintSection)m_Sections[m_Sections.Count - 1] : null); }
+			internal set { m_CurrentSection = value; }
 		}
 
 		public PrintPage CurrentPage
@@ -122,6 +162,9 @@ namespace QuataTro.Util.Printing
 		}
 	}
 
+	/// <summary>
+	/// A part of the printout: its targets make its panels (PrePrint), the panels fill its pages (Paginate).
+	/// </summary>
 	public class PrintSection
 	{
 		private ArrayList m_Targets = new ArrayList();
@@ -151,139 +194,87 @@ namespace QuataTro.Util.Printing
 	public class PrintPage
 	{
 		private ArrayList m_Panels = new ArrayList();
+		internal Bitmap m_Image;
 
-		public PrintPage(PrintSection section, PrintOrientation orientation, bool b) {}
+		public PrintPage(PrintSection section, PrintOrientation orientation, bool b)
+		{
+			Section = section;
+		}
 
+		public PrintSection Section { get; private set; }
 		public IList Panels { get { return m_Panels; } }
-		public int PageNumber { get; set; }
+		public int PageNumber { get; internal set; }
 	}
 
+	/// <summary>
+	/// A part of a page. Location is relative to the printable area; by default a panel goes below the panels
+	/// already on the current page, or on a new page when it does not fit there.
+	/// </summary>
 	public class PrintPanel
 	{
-		public PrintPanel() {}
+		internal static readonly Font TextFont = new Font(FontFamily.GenericSansSerif, 12f, GraphicsUnit.Pixel);
+		internal static readonly Font BoldFont = new Font(TextFont, FontStyle.Bold);
+		internal static readonly Font TitleFont = new Font(FontFamily.GenericSansSerif, 22f, FontStyle.Bold, GraphicsUnit.Pixel);
 
 		public PointF Location { get; set; }
 		public SizeF Extent { get; set; }
-		public virtual void Paginate(IPrintManager c) {}
+
+		public virtual void Paginate(IPrintManager c)
+		{
+			Location = new PointF(0, Top(c, Extent.Height));
+			c.CurrentPage.Panels.Add(this);
+		}
+
 		public virtual void Print(IPrintManager c, PrintPage pg) {}
+
+		protected void AddTo(IPrintManager c, float height)
+		{
+			Extent = new SizeF(Area(c).Width, height);
+			c.CurrentSection.Panels.Add(this);
+		}
+
+		protected static RectangleF Area(IPrintManager c)
+		{
+			return c.Settings.PaperSettings.AdjustedMargins;
+		}
+
+		/// <summary>
+		/// The free top of the current page for a panel of the height, on a new page when it does not fit.
+		/// </summary>
+		protected static float Top(IPrintManager c, float height)
+		{
+			float y = 0;
+			if (c.CurrentPage != null)
+				foreach (PrintPanel panel in c.CurrentPage.Panels)
+					y = Math.Max(y, panel.Location.Y + panel.Extent.Height);
+			if (c.CurrentPage == null || y > 0 && y + height > Area(c).Height)
+			{
+				c.CurrentSection.Pages.Add(new PrintPage(c.CurrentSection, PrintOrientation.Portrait, false));
+				y = 0;
+			}
+			return y;
+		}
 	}
 
+	/// <summary>
+	/// The pages on which each symbol appears, in the order they were added.
+	/// </summary>
 	public class PrintXRefMap
 	{
-		public void AddSymbol(object symbol, PrintPage page, Point location) {}
-	}
+		private Hashtable m_Pages = new Hashtable();
 
-	public class PrintHelperSectionTitle
-	{
-		private string m_Heading;
-		private string m_Description;
-
-		public PrintHelperSectionTitle(string heading, string description, string s3, bool b)
+		public void AddSymbol(object symbol, PrintPage page, Point location)
 		{
-			m_Heading = heading;
-			m_Description = description;
+			ArrayList pages = (ArrayList)m_Pages[symbol];
+			if (pages == null)
+				m_Pages[symbol] = pages = new ArrayList();
+			if (!pages.Contains(page))
+				pages.Add(page);
 		}
 
-		public string Heading { get { return m_Heading; } }
-		public string Description { get { return m_Description; } }
-		public void PrePrint(IPrintManager c) {}
-	}
-
-	public class PrintHelperWhitespace
-	{
-		public PrintHelperWhitespace(float height, bool b) {}
-		public void PrePrint(IPrintManager c) {}
-	}
-
-	public class PrintHelperSimpleTable
-	{
-		private ArrayList[] m_Data;
-
-		public PrintHelperSimpleTable(string columns, bool b)
+		public IList PagesOf(object symbol)
 		{
-			m_Data = new ArrayList[columns.Split(';').Length];
-			for (int i = 0; i < m_Data.Length; i++)
-				m_Data[i] = new ArrayList();
+			return (IList)m_Pages[symbol] ?? new ArrayList();
 		}
-
-		public float[] Widths { get; set; }
-		public ArrayList[] Data { get { return m_Data; } }
-		public void PrePrint(IPrintManager c) {}
-	}
-
-	public class PrintComponentTableOfContents
-	{
-		public PrintComponentTableOfContents(PrintTableOfContents toc) {}
-	}
-
-	public class PrintGenericDialog : Form
-	{
-		private PrintProfile m_Profile = new PrintProfile();
-		private PrintManager m_Manager = new PrintManager();
-
-		public event BuildPrintoutHandler BuildPrintoutContent;
-		public event EventHandler UpdateFooter;
-
-		public PrintGenericDialog() {}
-
-		public void InitPrintout(object printout) {}
-		public PrintProfile ActiveProfile { get { return m_Profile; } }
-		public void LoadProfile(PrintProfile profile) {}
-		public PrintFooter Footer { get { return m_Manager.Footer; } }
-		public PrintManager Manager { get { return m_Manager; } }
-	}
-
-	public class BlockwareDiagramData
-	{
-		public int SheetCount { get; set; }
-	}
-
-	public class BlockwarePrinter
-	{
-		private BlockwareEditorControl m_Editor = new BlockwareEditorControl();
-		private BlockwareDiagramData m_Data = new BlockwareDiagramData();
-
-		public BlockwarePrinter() {}
-
-		public void LoadDiagram(ILibraryContainer lib, IUserBlock block, Graphics dc, PrintFooter footer, string sourceLib,
-			PrintXRefMap xrefs, bool b, QuataTro.GraphicView.Interfaces.IShapeCustomDrawFactory factory) {}
-
-		public BlockwareEditorControl Editor { get { return m_Editor; } }
-		public BlockwareDiagramData Data { get { return m_Data; } }
-		public void Print(Graphics dc, int sheet, Rectangle paperRectangle, Margins margins) {}
-		public void GetCrossReferences(PrintPage page, int sheet) {}
-	}
-}
-
-namespace QuataTro.UI.BlockwareEditor
-{
-	public class BlockwareEditorControl : UserControl
-	{
-		private BlockwareBAL m_BAL = new BlockwareBAL();
-
-		public static void InitializeDiagramDataTypes() {}
-
-		public BlockwareBAL BAL { get { return m_BAL; } }
-	}
-
-	public class BlockwareBAL
-	{
-		private ArrayList m_Pages = new ArrayList();
-
-		public void SetXRefMap(QuataTro.Util.Printing.PrintXRefMap map) {}
-		public IList PrintPages { get { return m_Pages; } }
-	}
-}
-
-namespace QuataTro.GraphicView.Interfaces
-{
-	public interface IShapeCustomDrawFactory {}
-}
-
-namespace QuataTro.GraphicView.Shapes
-{
-	public class ShapeCustomDrawFactory : QuataTro.GraphicView.Interfaces.IShapeCustomDrawFactory
-	{
-		public ShapeCustomDrawFactory() {}
 	}
 }
