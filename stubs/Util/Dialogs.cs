@@ -71,7 +71,7 @@ namespace QuataTro.Util
 			Label label = new Label();
 			label.Dock = DockStyle.Fill;
 			label.TextAlign = ContentAlignment.MiddleCenter;
-			label.Text = productName + Environment.NewLine + "Version " + Application.ProductVersion.Split('+')[0];
+			label.Text = productName + Environment.NewLine + "Version " + Application.ProductVersion;
 			Button ok = new Button();
 			ok.Text = GlobalResources.OK;
 			ok.DialogResult = DialogResult.OK;
