@@ -128,6 +128,7 @@ namespace QuataTro.UI.Library
 			m_SoftwareControl.Name = "m_SoftwareControl";
 			m_SoftwareControl.Size = new System.Drawing.Size(784, 335);
 			m_SoftwareControl.TabIndex = 0;
+			m_SoftwareControl.DetailViewFactory = m_DetailViewFactory;
 
 			viewArea.Controls.Add(SoftwareControl);
 			viewArea.Controls.SetChildIndex(SoftwareControl, 0);

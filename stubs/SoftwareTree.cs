@@ -105,6 +105,7 @@ namespace QuataTro.UI.SoftwareTree
 			Controls.Add(leftSplitter);
 			Controls.Add(m_Tree);
 			m_Tree.AfterSelect += Tree_AfterSelect;
+			m_PropertyGrid.PropertyValueChanged += PropertyGrid_PropertyValueChanged;
 		}
 
 		public SoftwareTreeControl SoftwareTree { get { return m_Tree; } }
@@ -141,6 +142,8 @@ namespace QuataTro.UI.SoftwareTree
 		public void RebuildTree(bool showDetail)
 		{
 			Locator selected = CurrentLocation != null ? CurrentLocation.Location : null;
+			List<Locator> expanded = new List<Locator>();
+			Expanded(m_Tree.Nodes, expanded, false);
 			m_Rebuilding = true;
 			m_Tree.BeginUpdate();
 			try
@@ -149,6 +152,7 @@ namespace QuataTro.UI.SoftwareTree
 				if (m_Target != null)
 					foreach (ModelNode library in m_Target)
 						m_Tree.Nodes.Add(CreateNode(library));
+				Expanded(m_Tree.Nodes, expanded, true);
 			}
 			finally
 			{
@@ -157,9 +161,27 @@ namespace QuataTro.UI.SoftwareTree
 			}
 			if (selected != null)
 			{
-				m_Rebuilding = !showDetail;
+				m_Rebuilding = true;
 				SelectNode(selected);
 				m_Rebuilding = false;
+				if (showDetail)
+					ShowDetail(m_Tree.SelectedNode != null ? m_Tree.SelectedNode.Tag : null, false);
+			}
+		}
+
+		/// <summary>
+		/// Collects the locators of the expanded nodes, or (restore) expands the nodes at them.
+		/// </summary>
+		private static void Expanded(TreeNodeCollection nodes, List<Locator> expanded, bool restore)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				Locator loc = ((ModelNode)node.Tag).Location;
+				if (restore && expanded.Contains(loc))
+					node.Expand();
+				else if (!restore && node.IsExpanded)
+					expanded.Add(loc);
+				Expanded(node.Nodes, expanded, restore);
 			}
 		}
 
@@ -219,19 +241,33 @@ namespace QuataTro.UI.SoftwareTree
 		}
 
 		/// <summary>
-		/// Puts the factory's control for the object into the detail area.
+		/// Puts the factory's control for the object into the detail area: a variable, attribute or top block is
+		/// shown in its owner's grid. Inside a password protected user block the protection is asked first
+		/// (prompt: whether the password may be asked for); refused, the area stays empty.
 		/// </summary>
 		public void ShowDetail(object obj)
 		{
+			ShowDetail(obj, true);
+		}
+
+		private void ShowDetail(object obj, bool prompt)
+		{
 			Control view = null;
-			if (m_Factory != null)
+			object var = null;
+			if (obj is Variable || obj is UserAttribute || obj is TopUserBlock)
+			{
+				var = obj;
+				obj = ((ModelNode)obj).m_Parent;
+			}
+			UserBlock owner = obj is ModelNode ? ((ModelNode)obj).OwnerBlock : null;
+			if (m_Factory != null && (owner == null || owner.Protection.CanAccess(AccessRight.Read, prompt)))
 			{
 				if (obj is IUserBlock)
-					view = m_Factory.CreateUserBlockVariableGrid(m_DetailView, (IUserBlock)obj, null);
+					view = m_Factory.CreateUserBlockVariableGrid(m_DetailView, (IUserBlock)obj, var);
 				else if (obj is IBlock)
-					view = m_Factory.CreateBlockVariableGrid(m_DetailView, (IBlock)obj, null);
+					view = m_Factory.CreateBlockVariableGrid(m_DetailView, (IBlock)obj, var);
 				else if (obj is IUserAttributeList)
-					view = m_Factory.CreateAttributesGrid(m_DetailView, (IUserAttributeList)obj, null);
+					view = m_Factory.CreateAttributesGrid(m_DetailView, (IUserAttributeList)obj, var);
 				else if (obj is IProgramDef)
 					view = m_Factory.CreateProgramDefGrid(m_DetailView, (IProgramDef)obj);
 				else if (obj is ITableDef)
@@ -243,6 +279,22 @@ namespace QuataTro.UI.SoftwareTree
 				m_DetailView.CloseDetailView();
 			else
 				m_DetailView.SetDetailView(view, true);
+			if (view != null && var == null && obj is UserBlock)
+				m_PropertyGrid.SelectedObject = obj;
+		}
+
+		/// <summary>
+		/// A property of the user block shown in the PropertyGrid marks the document modified; a password
+		/// change does so through the protection's PasswordChanged.
+		/// </summary>
+		private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
+		{
+			DocumentBase doc = m_Document as DocumentBase;
+			if (doc == null || !(m_PropertyGrid.SelectedObject is UserBlock) || e.ChangedItem.PropertyDescriptor.Name == "Password")
+				return;
+			doc.CTS.Source = this;
+			doc.CTS.SetModifiedNoUndo(true);
+			doc.CTS.Source = null;
 		}
 
 		/// <summary>

@@ -5,10 +5,13 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
+using System.Globalization;
+using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using QuataTro.Automation;
 using QuataTro.DocumentView;
+using QuataTro.Host;
 using QuataTro.Util;
 
 namespace QuataTro.UI.Controller
@@ -30,6 +33,9 @@ namespace QuataTro.UI.Controller
 		public static string CurrentlyReferencedVersion { get { return "currently referenced"; } }
 	}
 
+	/// <summary>
+	/// Edits the rows of a table definition; an edit marks the document modified.
+	/// </summary>
 	public class TableDefEditControl : UserControl
 	{
 		private DataGridView m_Grid = new DataGridView();
@@ -38,6 +44,8 @@ namespace QuataTro.UI.Controller
 		public TableDefEditControl()
 		{
 			m_Grid.Dock = DockStyle.Fill;
+			m_Grid.CellValueChanged += delegate { Modified(); };
+			m_Grid.UserDeletedRow += delegate { Modified(); };
 			Controls.Add(m_Grid);
 		}
 
@@ -52,9 +60,17 @@ namespace QuataTro.UI.Controller
 
 		public void FillDataGrid(ITableDef target)
 		{
-			QuataTro.Host.TableDef table = target as QuataTro.Host.TableDef;
-			if (table != null)
-				m_Grid.DataSource = table.Rows;
+			m_Grid.DataSource = ((TableDef)target).Rows;
+		}
+
+		private void Modified()
+		{
+			DocumentBase doc = m_Document as DocumentBase;
+			if (doc == null)
+				return;
+			doc.CTS.Source = this;
+			doc.CTS.SetModifiedNoUndo(true);
+			doc.CTS.Source = null;
 		}
 	}
 
@@ -62,19 +78,63 @@ namespace QuataTro.UI.Controller
 	{
 		public delegate void ShowVariableDetail(object variable);
 
-		private IDocument m_Document;
-
-		public VariableBrowserDetailView(IDocument document, object arg2)
-		{
-			m_Document = document;
-		}
+		public VariableBrowserDetailView(IDocument document, object arg2) {}
 
 		public void DetailViewHandler(object variable)
 		{
 		}
 	}
 
-	public class VariableBrowserEditor : UITypeEditor
+	/// <summary>
+	/// A property editor that asks in a dialog with OK and Cancel.
+	/// </summary>
+	public abstract class ModalEditor : UITypeEditor
+	{
+		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+		{
+			return UITypeEditorEditStyle.Modal;
+		}
+
+		/// <summary>
+		/// The object whose property is edited (behind the grid's descriptor).
+		/// </summary>
+		protected static object Instance(ITypeDescriptorContext context)
+		{
+			object instance = context != null ? context.Instance : null;
+			return instance is EditorTypeDescriptor ? ((EditorTypeDescriptor)instance).Object : instance;
+		}
+
+		protected static Form Dialog(string title, Control body)
+		{
+			Form form = new Form();
+			form.Text = title;
+			form.StartPosition = FormStartPosition.CenterParent;
+			form.ClientSize = new Size(300, 280);
+			form.ShowInTaskbar = false;
+			body.Dock = DockStyle.Fill;
+			FlowLayoutPanel buttons = new FlowLayoutPanel();
+			buttons.Dock = DockStyle.Bottom;
+			buttons.Height = 34;
+			buttons.FlowDirection = FlowDirection.RightToLeft;
+			Button cancel = new Button();
+			cancel.Text = "Cancel";
+			cancel.DialogResult = DialogResult.Cancel;
+			Button ok = new Button();
+			ok.Text = GlobalResources.OK;
+			ok.DialogResult = DialogResult.OK;
+			buttons.Controls.AddRange(new Control[] { cancel, ok });
+			form.Controls.Add(body);
+			form.Controls.Add(buttons);
+			form.AcceptButton = ok;
+			form.CancelButton = cancel;
+			return form;
+		}
+	}
+
+	/// <summary>
+	/// Picks a variable from the proxy's lists, shown under their names; the answer is the variable's name.
+	/// </summary>
+	public class VariableBrowserEditor : ModalEditor
 	{
 		private bool m_AllowMultipleSelect;
 		private IBrowse m_Proxy;
@@ -85,25 +145,101 @@ namespace QuataTro.UI.Controller
 		public bool AllowMultipleSelect { set { m_AllowMultipleSelect = value; } }
 		public IBrowse Proxy { get { return m_Proxy; } set { m_Proxy = value; } }
 		public VariableBrowserDetailView.ShowVariableDetail DetailViewHandler { set { m_DetailViewHandler = value; } }
-	}
 
-	public class UIVariableValueEditor : UITypeEditor
-	{
-		private IDocument m_Document;
-
-		public UIVariableValueEditor(IDocument document)
+		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			m_Document = document;
+			TreeView tree = new TreeView();
+			tree.HideSelection = false;
+			foreach (DictionaryEntry list in (IEnumerable)m_Proxy)
+			{
+				TreeNode group = tree.Nodes.Add((string)list.Key);
+				foreach (IVariable variable in (IList)list.Value)
+				{
+					TreeNode node = group.Nodes.Add(variable.Name);
+					node.Tag = variable;
+					if (variable.Name == value as string)
+						tree.SelectedNode = node;
+				}
+			}
+			tree.ExpandAll();
+			IVariable picked = tree.SelectedNode != null ? (IVariable)tree.SelectedNode.Tag : null;
+			tree.AfterSelect += delegate(object s, TreeViewEventArgs e)
+			{
+				picked = e.Node.Tag as IVariable;
+				if (picked != null && m_DetailViewHandler != null)
+					m_DetailViewHandler(picked);
+			};
+			using (Form form = Dialog("Select Variable", tree))
+			{
+				tree.DoubleClick += delegate { form.DialogResult = DialogResult.OK; };
+				if (form.ShowDialog() == DialogResult.OK && picked != null)
+					return picked.Name;
+			}
+			return value;
 		}
 	}
 
-	public class UIEnumerationEditor : UITypeEditor
+	/// <summary>
+	/// A variable's value: typed, or one of its enumeration names (giving the name's index), checked against
+	/// its data type.
+	/// </summary>
+	public class UIVariableValueEditor : ModalEditor
 	{
-		private IDocument m_Document;
+		public UIVariableValueEditor(IDocument document) {}
 
-		public UIEnumerationEditor(IDocument document)
+		private static bool Valid(string dataType, string text)
 		{
-			m_Document = document;
+			double number;
+			if (dataType == "BOOL")
+				return Array.IndexOf(new[] { "TRUE", "FALSE", "1", "0" }, text.ToUpperInvariant()) >= 0;
+			if (dataType == "REAL" || dataType == "LREAL")
+				return Double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+			return !dataType.Contains("INT") || Double.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out number);
+		}
+
+		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+		{
+			Variable variable = (Variable)Instance(context);
+			string[] names = variable.EnumerationValues.Length > 0 ? variable.EnumerationValues.Split(';') : new string[0];
+			ComboBox box = new ComboBox();
+			box.DropDownStyle = ComboBoxStyle.Simple;
+			box.Items.AddRange(names);
+			box.Text = value as string;
+			using (Form form = Dialog("Value of " + variable.Name + " (" + variable.DataType + ")", box))
+			{
+				form.FormClosing += delegate(object s, FormClosingEventArgs e)
+				{
+					if (form.DialogResult == DialogResult.OK && Array.IndexOf(names, box.Text) < 0 && !Valid(variable.DataType, box.Text))
+					{
+						MessageBox.Show(form, "'" + box.Text + "' is no " + variable.DataType + " value.", form.Text);
+						e.Cancel = true;
+					}
+				};
+				if (form.ShowDialog() != DialogResult.OK)
+					return value;
+			}
+			int index = Array.IndexOf(names, box.Text);
+			return index >= 0 ? index.ToString() : box.Text;
+		}
+	}
+
+	/// <summary>
+	/// The enumeration names of a variable, one a line, kept as a ';' separated list.
+	/// </summary>
+	public class UIEnumerationEditor : ModalEditor
+	{
+		public UIEnumerationEditor(IDocument document) {}
+
+		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
+		{
+			TextBox box = new TextBox();
+			box.Multiline = true;
+			box.AcceptsReturn = true;
+			box.Lines = ((string)value ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+			using (Form form = Dialog("Enumeration Values", box))
+				if (form.ShowDialog() != DialogResult.OK)
+					return value;
+			return String.Join(";", box.Lines.Where(line => line.Trim().Length > 0).Select(line => line.Trim()));
 		}
 	}
 }

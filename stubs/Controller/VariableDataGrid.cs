@@ -79,13 +79,11 @@ namespace QuataTro.UI.Controller
 			m_Grid.AllowUserToDeleteRows = false;
 			m_Grid.RowHeadersWidth = 24;
 			m_Grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-			m_Grid.CellValueChanged += Grid_CellValueChanged;
-			m_Grid.UserAddedRow += delegate(object sender, DataGridViewRowEventArgs e) { e.Row.Tag = AppendNewObject(); };
-			m_Grid.UserDeletingRow += delegate(object sender, DataGridViewRowCancelEventArgs e) { DeleteObject(e.Row.Tag); };
-			m_Grid.CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e)
+			m_Grid.CellEndEdit += Grid_CellEndEdit;
+			m_Grid.UserDeletingRow += delegate(object sender, DataGridViewRowCancelEventArgs e)
 			{
-				if (m_PrimaryOnlyOnAppend && m_Grid.Rows[e.RowIndex].IsNewRow && e.ColumnIndex > 0)
-					e.Cancel = true;
+				e.Cancel = e.Row.Tag == null;
+				DeleteObject(e.Row.Tag);
 			};
 			m_Grid.SelectionChanged += delegate { OnSelectionChanged(); };
 			Controls.Add(m_Grid);
@@ -187,6 +185,8 @@ namespace QuataTro.UI.Controller
 				foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(rows[0]))
 					if (property.IsBrowsable && IsSimple(property.PropertyType))
 						names.Add(property.Name);
+			if (names.Remove("Name"))
+				names.Insert(0, "Name");
 			return names;
 		}
 
@@ -243,8 +243,16 @@ namespace QuataTro.UI.Controller
 
 		private void UpdateGridAccess()
 		{
-			m_Grid.AllowUserToAddRows = m_AllowAddNewRow && m_Create != null && m_Add != null;
 			m_Grid.AllowUserToDeleteRows = m_AllowCut && m_Remove != null;
+		}
+
+		/// <summary>
+		/// The append row: a last row without object (marked *), there when new objects may be made.
+		/// </summary>
+		private void AddAppendRow()
+		{
+			if (m_AllowAddNewRow && m_Create != null && m_Add != null)
+				FillRow(m_Grid.Rows[m_Grid.Rows.Add()]);
 		}
 
 		public override void Refresh()
@@ -270,19 +278,26 @@ namespace QuataTro.UI.Controller
 				UpdateGridAccess();
 				foreach (object row in rows)
 				{
-					int index = m_Grid.Rows.Add();
-					DataGridViewRow gridRow = m_Grid.Rows[index];
+					DataGridViewRow gridRow = m_Grid.Rows[m_Grid.Rows.Add()];
 					gridRow.Tag = row;
-					for (int i = 0; i < m_Columns.Count; i++)
-					{
-						gridRow.Cells[i].Value = CellValue(row, m_Columns[i]);
-						gridRow.Cells[i].ReadOnly = CellReadOnly(row, m_Columns[i]);
-					}
+					FillRow(gridRow);
 				}
+				AddAppendRow();
 			}
 			finally
 			{
 				m_Loading = false;
+			}
+		}
+
+		private void FillRow(DataGridViewRow gridRow)
+		{
+			object row = gridRow.Tag;
+			gridRow.HeaderCell.Value = row == null ? "*" : null;
+			for (int i = 0; i < m_Columns.Count; i++)
+			{
+				gridRow.Cells[i].Value = row != null ? CellValue(row, m_Columns[i]) : null;
+				gridRow.Cells[i].ReadOnly = row != null ? CellReadOnly(row, m_Columns[i]) : i > 0 && m_PrimaryOnlyOnAppend;
 			}
 		}
 
@@ -315,6 +330,8 @@ namespace QuataTro.UI.Controller
 			object oldValue = property.GetValue(target);
 			object newValue = value is string && property.PropertyType != typeof(string)
 				? property.Converter.ConvertFromString((string)value) : value;
+			if (Equals(oldValue, newValue))
+				return;
 			property.SetValue(target, newValue);
 			Record("Change " + column.PropertyName,
 				delegate { property.SetValue(target, oldValue); },
@@ -325,7 +342,7 @@ namespace QuataTro.UI.Controller
 				ValueChanged(this, row, column.PropertyName, newValue);
 		}
 
-		private void Record(string name, MethodInvoker undo, MethodInvoker redo)
+		internal void Record(string name, MethodInvoker undo, MethodInvoker redo)
 		{
 			if (Doc == null)
 				return;
@@ -343,7 +360,7 @@ namespace QuataTro.UI.Controller
 		}
 
 		/// <summary>
-		/// The append row: a new object from CreateNewObjectCallback, added through AddObjectCallback.
+		/// A new object from CreateNewObjectCallback, added through AddObjectCallback.
 		/// </summary>
 		public object AppendNewObject()
 		{
@@ -365,24 +382,29 @@ namespace QuataTro.UI.Controller
 				Doc.UpdateAllViews(this, obj, UpdateFlag.ObjectDeleted);
 		}
 
-		private void Grid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+		/// <summary>
+		/// An edited cell writes its value back; a value entered in the append row makes the new object first.
+		/// </summary>
+		private void Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
-			if (m_Loading || e.RowIndex < 0)
-				return;
 			DataGridViewRow row = m_Grid.Rows[e.RowIndex];
-			if (row.Tag == null)
+			object value = row.Cells[e.ColumnIndex].Value;
+			if (row.Tag == null && value == null)
 				return;
 			try
 			{
-				SetValue(row.Tag, m_Columns[e.ColumnIndex], row.Cells[e.ColumnIndex].Value);
+				if (row.Tag == null)
+				{
+					row.Tag = AppendNewObject();
+					AddAppendRow();
+				}
+				SetValue(row.Tag, m_Columns[e.ColumnIndex], value);
 			}
 			catch (Exception ex)
 			{
 				ExceptionMessageBox.Show(this, ex);
-				m_Loading = true;
-				row.Cells[e.ColumnIndex].Value = CellValue(row.Tag, m_Columns[e.ColumnIndex]);
-				m_Loading = false;
 			}
+			FillRow(row);
 		}
 
 		public List<object> SelectedObjects
@@ -406,7 +428,7 @@ namespace QuataTro.UI.Controller
 			{
 				object[] wrappers = new object[selected.Count];
 				for (int i = 0; i < selected.Count; i++)
-					wrappers[i] = new EditorTypeDescriptor(selected[i], selected.ToArray(), m_EditorCreate);
+					wrappers[i] = new EditorTypeDescriptor(selected[i], selected.ToArray(), m_EditorCreate, this);
 				m_PropertyGrid.SelectedObjects = wrappers;
 			}
 			IWhereUsedViewer whereUsed = FindForm() as IWhereUsedViewer;
@@ -414,20 +436,22 @@ namespace QuataTro.UI.Controller
 				whereUsed.WhereUsedVariable = (IVariable)selected[0];
 		}
 
+		/// <summary>
+		/// An edit of the rows shown in the PropertyGrid (recorded by their descriptors) shows in the grid.
+		/// </summary>
 		private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
 		{
-			if (Doc != null)
-			{
-				Doc.CTS.Source = this;
-				Doc.CTS.SetModifiedNoUndo(true);
-				Doc.CTS.Source = null;
-			}
-			object row = SelectedObjects.Count > 0 ? SelectedObjects[0] : null;
+			EditorTypeDescriptor.EditorPropertyDescriptor property = e.ChangedItem.PropertyDescriptor as EditorTypeDescriptor.EditorPropertyDescriptor;
+			if (property == null)
+				return;
 			Reload();
-			if (row != null)
-				NavigateToObject(row, true);
-			if (Doc != null)
-				Doc.UpdateAllViews(this, row, UpdateFlag.ObjectModified);
+			NavigateToObject(property.Owner.Object, true);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			PropertyGrid = null;
+			base.Dispose(disposing);
 		}
 
 		private class CallbackRecord : IUndoRecord
@@ -451,20 +475,23 @@ namespace QuataTro.UI.Controller
 
 	/// <summary>
 	/// Shows an object in a PropertyGrid with the editors that the grid's editor callback picks for its
-	/// properties; where the callback answers null, the property keeps its default editor.
+	/// properties; where the callback answers null, the property keeps its default editor. Edits are
+	/// recorded in the grid's document.
 	/// </summary>
 	public class EditorTypeDescriptor : CustomTypeDescriptor
 	{
 		private object m_Object;
 		private object[] m_Selection;
 		private PropertyEditorCreateHandler m_Create;
+		private VariableDataGrid m_Grid;
 
-		public EditorTypeDescriptor(object obj, object[] selection, PropertyEditorCreateHandler create)
+		public EditorTypeDescriptor(object obj, object[] selection, PropertyEditorCreateHandler create, VariableDataGrid grid)
 			: base(TypeDescriptor.GetProvider(obj).GetTypeDescriptor(obj))
 		{
 			m_Object = obj;
 			m_Selection = selection;
 			m_Create = create;
+			m_Grid = grid;
 		}
 
 		public object Object { get { return m_Object; } }
@@ -495,7 +522,7 @@ namespace QuataTro.UI.Controller
 			return m_Create != null ? m_Create(m_Selection, propertyName) as UITypeEditor : null;
 		}
 
-		private class EditorPropertyDescriptor : PropertyDescriptor
+		internal class EditorPropertyDescriptor : PropertyDescriptor
 		{
 			private PropertyDescriptor m_Inner;
 			private EditorTypeDescriptor m_Owner;
@@ -512,13 +539,20 @@ namespace QuataTro.UI.Controller
 				return editor != null ? editor : m_Inner.GetEditor(editorBaseType);
 			}
 
+			public EditorTypeDescriptor Owner { get { return m_Owner; } }
 			public override Type ComponentType { get { return m_Inner.ComponentType; } }
 			public override bool IsReadOnly { get { return m_Inner.IsReadOnly; } }
 			public override Type PropertyType { get { return m_Inner.PropertyType; } }
 			public override bool CanResetValue(object component) { return false; }
 			public override object GetValue(object component) { return m_Inner.GetValue(m_Owner.m_Object); }
 			public override void ResetValue(object component) {}
-			public override void SetValue(object component, object value) { m_Inner.SetValue(m_Owner.m_Object, value); }
+			public override void SetValue(object component, object value)
+			{
+				object target = m_Owner.m_Object;
+				object oldValue = m_Inner.GetValue(target);
+				m_Inner.SetValue(target, value);
+				m_Owner.m_Grid.Record("Change " + Name, delegate { m_Inner.SetValue(target, oldValue); }, delegate { m_Inner.SetValue(target, value); });
+			}
 			public override bool ShouldSerializeValue(object component) { return false; }
 		}
 	}

@@ -37,6 +37,20 @@ namespace QuataTro.Host
 			get { return new object[0]; }
 		}
 
+		/// <summary>
+		/// The user block that is or holds this object, or null.
+		/// </summary>
+		internal UserBlock OwnerBlock
+		{
+			get
+			{
+				ModelNode node = this;
+				while (node != null && !(node is UserBlock))
+					node = node.m_Parent;
+				return (UserBlock)node;
+			}
+		}
+
 		[Browsable(false)]
 		public LibraryContainer Container
 		{
@@ -126,7 +140,7 @@ namespace QuataTro.Host
 	/// A variable of a block: a pin, or a variable of a user block. Global ones are the block's
 	/// controller variables, their own local variable.
 	/// </summary>
-	public abstract class Variable : ModelNode, IControllerVariable
+	public abstract class Variable : ModelNode, IControllerVariable, IModifiable
 	{
 		private string m_DataType = "BOOL";
 		private string m_Value = "";
@@ -208,6 +222,18 @@ namespace QuataTro.Host
 							return global;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// Read-only: a property without a setter, and each property inside a user block whose password was not
+		/// entered (authorizeModify: ask for it now).
+		/// </summary>
+		public PropertyModifiableInfo GetPropertyModifiableInfo(string propName, bool authorizeModify)
+		{
+			PropertyDescriptor property = TypeDescriptor.GetProperties(this)[propName];
+			UserBlock block = OwnerBlock;
+			bool readOnly = property == null || property.IsReadOnly || block != null && !block.Protection.CanAccess(AccessRight.Read, authorizeModify);
+			return new PropertyModifiableInfo(propName, readOnly ? Modifiable.ReadOnly : Modifiable.Modifiable);
 		}
 
 		internal void Read(XmlElement e)
@@ -394,7 +420,24 @@ namespace QuataTro.Host
 			m_Symbols = new SymbolList(this);
 		}
 
+		[ReadOnly(true)]
+		public override string Name { get { return m_Name; } set { m_Name = value; } }
+
 		public string Description { get { return m_Description; } set { m_Description = value; } }
+
+		/// <summary>
+		/// The password that protects the block, empty for none; a change is told through the root protection.
+		/// </summary>
+		[PasswordPropertyText(true)]
+		public string Password
+		{
+			get { return m_Password; }
+			set
+			{
+				m_Password = value ?? "";
+				((RootProtection)Container.Protection).OnPasswordChanged(this);
+			}
+		}
 
 		[Browsable(false)]
 		public string BlockType { get { return m_Name; } }

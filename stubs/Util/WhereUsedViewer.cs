@@ -82,9 +82,10 @@ namespace QuataTro.Util
 namespace QuataTro.Util.Generics
 {
 	/// <summary>
-	/// Hands a browser the lists it may pick TItem items from.
+	/// Hands a browser the lists it may pick TItem items from; enumerated, one DictionaryEntry a list: its
+	/// name (the list's text) and its TItem items.
 	/// </summary>
-	public class BrowserProxy<TItem, TList> : IBrowse where TList : IEnumerable
+	public class BrowserProxy<TItem, TList> : IBrowse, IEnumerable where TList : IEnumerable
 	{
 		private TList[] m_Lists;
 		private bool m_NavigateWithoutRoot;
@@ -103,6 +104,12 @@ namespace QuataTro.Util.Generics
 		{
 			get { return m_NavigateWithoutRoot; }
 			set { m_NavigateWithoutRoot = value; }
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			foreach (TList list in m_Lists)
+				yield return new DictionaryEntry(list.ToString(), Items(list));
 		}
 
 		public List<TItem> Items(TList list)
