@@ -81,7 +81,7 @@ namespace QuataTro.UI.Library.Tests
 				Assert.False(frame.CommandRouter.Execute("GoBack"));
 				// The tree tells of a selection once it has its window handle, as it has on screen.
 				System.IntPtr handle = ((QuataTro.UI.SoftwareTree.SoftwareControl)frame.SoftwareControl).SoftwareTree.Handle;
-				foreach (string path in new[] { "Pumping.PumpCtl", "Pumping.ValveCtl", "Pumping.FlowCurve" })
+				foreach (string path in new[] { "Pumping.PumpCtl", "Pumping.PumpCtl.AND_1", "Pumping.FlowCurve" })
 					frame.NavigateTo(At(frame, path));
 				Assert.Equal(At(frame, "Pumping.PumpCtl"), ((HistoryItem)frame.HistoryItems[2]).Location);
 				Assert.True(frame.CommandRouter.Execute("GoBack"));
@@ -89,10 +89,10 @@ namespace QuataTro.UI.Library.Tests
 				Assert.Equal("Pumping.PumpCtl", Here(frame));
 				Assert.False(frame.CommandRouter.Execute("GoBack"));
 				Assert.True(frame.CommandRouter.Execute("GoForward"));
-				Assert.Equal("Pumping.ValveCtl", Here(frame));
+				Assert.Equal("Pumping.PumpCtl.AND_1", Here(frame));
 				frame.NavigateTo(At(frame, "Pumping.MainProgram"));
-				Assert.Equal(new[] { "MainProgram", "ValveCtl", "PumpCtl" },
-					frame.HistoryItems.Select(i => ((HistoryItem)i).Location[3]));
+				Assert.Equal(new[] { "MainProgram", "AND_1", "PumpCtl" },
+					frame.HistoryItems.Select(i => ((HistoryItem)i).Location[((HistoryItem)i).Location.Count - 1]));
 				Assert.False(frame.CommandRouter.Execute("GoForward"));
 			}
 		}
@@ -103,7 +103,7 @@ namespace QuataTro.UI.Library.Tests
 			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(), "Sample"))
 			{
 				Assert.False(frame.CommandRouter.Execute("NextBookmark"));
-				foreach (string path in new[] { "Pumping.PumpCtl", "Pumping.ValveCtl", "Pumping.FlowCurve" })
+				foreach (string path in new[] { "Pumping.PumpCtl", "Pumping.PumpCtl.AND_1", "Pumping.FlowCurve" })
 				{
 					frame.NavigateTo(At(frame, path));
 					frame.CommandRouter.Execute("ToggleBookmark");
@@ -113,11 +113,11 @@ namespace QuataTro.UI.Library.Tests
 				Assert.True(frame.CommandRouter.Execute("NextBookmark"));
 				Assert.Equal("Pumping.PumpCtl", Here(frame));
 				frame.CommandRouter.Execute("NextBookmark");
-				Assert.Equal("Pumping.ValveCtl", Here(frame));
+				Assert.Equal("Pumping.PumpCtl.AND_1", Here(frame));
 				frame.CommandRouter.Execute("NextBookmark");
 				Assert.Equal("Pumping.PumpCtl", Here(frame));
 				Assert.True(frame.CommandRouter.Execute("PreviousBookmark"));
-				Assert.Equal("Pumping.ValveCtl", Here(frame));
+				Assert.Equal("Pumping.PumpCtl.AND_1", Here(frame));
 			}
 		}
 	}
