@@ -81,10 +81,15 @@ namespace QuataTro.UI.Controller
 			m_Grid.RowHeadersWidth = 24;
 			m_Grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			m_Grid.CellEndEdit += Grid_CellEndEdit;
-			m_Grid.UserDeletingRow += delegate(object sender, DataGridViewRowCancelEventArgs e)
+			m_Grid.KeyDown += delegate(object sender, KeyEventArgs e)
 			{
-				e.Cancel = e.Row.Tag == null;
-				DeleteObject(e.Row.Tag);
+				if (e.KeyCode != Keys.Delete || m_Grid.IsCurrentCellInEditMode || !m_AllowCut || m_Remove == null)
+					return;
+				foreach (object obj in SelectedObjects)
+					DeleteObject(obj);
+				e.Handled = true;
+				Reload();
+				OnSelectionChanged();
 			};
 			m_Grid.SelectionChanged += delegate { OnSelectionChanged(); };
 			Controls.Add(m_Grid);
@@ -94,11 +99,11 @@ namespace QuataTro.UI.Controller
 		public ResourceManager Resources { set { m_Resources = value; } }
 		public CreateNewObjectHandler CreateNewObjectCallback { set { m_Create = value; } }
 		public AddObjectHandler AddObjectCallback { set { m_Add = value; } }
-		public RemoveObjectHandler RemoveObjectCallback { set { m_Remove = value; UpdateGridAccess(); } }
+		public RemoveObjectHandler RemoveObjectCallback { set { m_Remove = value; } }
 		public IsVisibleObjectHandler IsVisibleCallback { set { m_IsVisible = value; } }
 		public PropertyEditorCreateHandler PropertyGridEditorCreateCallback { set { m_EditorCreate = value; } }
-		public bool AllowAddNewRow { set { m_AllowAddNewRow = value; UpdateGridAccess(); } }
-		public bool AllowCut { set { m_AllowCut = value; UpdateGridAccess(); } }
+		public bool AllowAddNewRow { set { m_AllowAddNewRow = value; } }
+		public bool AllowCut { set { m_AllowCut = value; } }
 		public bool AllButPrimaryColumnReadOnlyOnAppendRow { set { m_PrimaryOnlyOnAppend = value; } }
 
 		public PropertyGrid PropertyGrid
@@ -242,11 +247,6 @@ namespace QuataTro.UI.Controller
 			return column.ReadOnly || property == null || property.IsReadOnly;
 		}
 
-		private void UpdateGridAccess()
-		{
-			m_Grid.AllowUserToDeleteRows = m_AllowCut && m_Remove != null;
-		}
-
 		/// <summary>
 		/// The append row: a last row without object (marked *), there when new objects may be made.
 		/// </summary>
@@ -284,7 +284,6 @@ namespace QuataTro.UI.Controller
 					int index = m_Grid.Columns.Add(column.ColumnName, column.ColumnHeaderText ?? column.ColumnName);
 					m_Grid.Columns[index].ToolTipText = column.ColumnToolTipHelpText;
 				}
-				UpdateGridAccess();
 				foreach (object row in rows)
 				{
 					DataGridViewRow gridRow = m_Grid.Rows[m_Grid.Rows.Add()];
