@@ -336,9 +336,8 @@ namespace QuataTro.UI.Library
                             if (libraryType == ComponentType.ctPhysical)
                             {
                                 // The physical branch picks the install root from the application
-                                // text. Here the text is compared with the resource string, while
-                                // the combo was filled with
-                                // ControllerApplication.WindPitch.ToString().
+                                // text. The resource string compared here holds the same text,
+                                // ControllerApplication.WindPitch.ToString(), that fills the combo.
                                 if (comboBoxApplication.Text == LibraryComponentUIResources.WindPitch)
                                 {
                                     dir = System.IO.Path.Combine(InstallInfo.WindPitchDirectory, Descriptor.Version);
