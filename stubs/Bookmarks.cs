@@ -45,15 +45,9 @@ namespace QuataTro.UI.Sys
 		/// </summary>
 		protected void OnViewBookmarks(UICommand cmd)
 		{
-			PickSomethingDialog dlg = new PickSomethingDialog("Bookmarks", PickSomethingDialog.ViewModes.DetailView,
-				PickSomethingDialog.CheckBoxModes.NoCheckBoxes, false);
-			dlg.Message = "Pick the bookmark to go to.";
-			foreach (Locator bookmark in m_Bookmarks)
-				dlg.ListViewItems.Add(bookmark.ToString()).Tag = bookmark;
-			if (dlg.ShowDialog(this) == DialogResult.OK)
-				foreach (ListViewItem item in dlg.ListViewItems)
-					if (item.Selected)
-						NavigateTo((Locator)item.Tag);
+			Locator picked = (Locator)PickSomethingDialog.Pick(this, "Bookmarks", "Pick the bookmark to go to.", m_Bookmarks);
+			if (picked != null)
+				NavigateTo(picked);
 		}
 	}
 }

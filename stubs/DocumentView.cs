@@ -86,20 +86,10 @@ namespace QuataTro.DocumentView
 		private List<IUndoRecord> m_UndoRecords = new List<IUndoRecord>();
 		private List<IUndoRecord> m_RedoRecords = new List<IUndoRecord>();
 		private bool m_Dirty;
-		private object m_Source;
 
 		public ChangeTrackingService(DocumentBase document)
 		{
 			m_Document = document;
-		}
-
-		/// <summary>
-		/// The view making the change now; the views are told with it as the sender.
-		/// </summary>
-		public object Source
-		{
-			get { return m_Source; }
-			set { m_Source = value; }
 		}
 
 		public List<IUndoRecord> UndoRecords
@@ -119,10 +109,24 @@ namespace QuataTro.DocumentView
 
 		public void SetModified(IUndoRecordMultiple record)
 		{
+			SetModified(record, null);
+		}
+
+		/// <summary>
+		/// Marks the document modified, with the record on the undo stack where there is one; the views are told
+		/// with source, the view making the change, as the sender.
+		/// </summary>
+		public void SetModified(IUndoRecordMultiple record, object source)
+		{
+			m_Dirty = true;
+			if (record == null)
+			{
+				m_Document.UpdateAllViews(source, null, UpdateFlag.FrameWindowTextUpdate);
+				return;
+			}
 			m_UndoRecords.Insert(0, record);
 			m_RedoRecords.Clear();
-			m_Dirty = true;
-			m_Document.UpdateAllViews(m_Source, record, UpdateFlag.ObjectModified | UpdateFlag.FrameWindowTextUpdate);
+			m_Document.UpdateAllViews(source, record, UpdateFlag.ObjectModified | UpdateFlag.FrameWindowTextUpdate);
 		}
 
 		public void SetModifiedNoUndo()
@@ -135,9 +139,10 @@ namespace QuataTro.DocumentView
 		/// </summary>
 		public void SetModifiedNoUndo(bool updateViews)
 		{
-			m_Dirty = true;
 			if (updateViews)
-				m_Document.UpdateAllViews(m_Source, null, UpdateFlag.FrameWindowTextUpdate);
+				SetModified(null, null);
+			else
+				m_Dirty = true;
 		}
 
 		public bool IsDirty()

@@ -58,20 +58,19 @@ namespace QuataTro.UI.Automation
 	/// </summary>
 	public class PropGridDataObjectProxy : CustomTypeDescriptor
 	{
-		private object m_DataObject;
 		private PropertyDescriptorCollection m_Properties = new PropertyDescriptorCollection(null);
 		private PropertyEditorCreateHandler m_EditorHandler;
 
 		public PropGridDataObjectProxy(object dataObject, ResourceManager resources, IWorkspace workspace, Type type)
 		{
-			m_DataObject = dataObject;
 			foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(type))
 			{
 				string key = type.Name + property.Name;
 				string name = resources.GetString(key + "DisplayName");
 				if (name != null)
-					m_Properties.Add(new ResourcePropertyDescriptor(this, property, new Attribute[] { new DisplayNameAttribute(name),
-						new CategoryAttribute(resources.GetString(key + "Category")), new DescriptionAttribute(resources.GetString(key + "Description")) }));
+					m_Properties.Add(new ObjectPropertyDescriptor(property, new Attribute[] { new DisplayNameAttribute(name),
+						new CategoryAttribute(resources.GetString(key + "Category")), new DescriptionAttribute(resources.GetString(key + "Description")) },
+						dataObject, new object[] { dataObject }, delegate(object[] objects, string propertyName) { return m_EditorHandler != null ? m_EditorHandler(objects, propertyName) : null; }));
 			}
 		}
 
@@ -88,37 +87,6 @@ namespace QuataTro.UI.Automation
 		public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
 		{
 			return m_Properties;
-		}
-
-		/// <summary>
-		/// A property of the wrapped object under the resources' names; its editor is the one EditorHandler picks, else the default.
-		/// </summary>
-		private class ResourcePropertyDescriptor : PropertyDescriptor
-		{
-			private PropGridDataObjectProxy m_Owner;
-			private PropertyDescriptor m_Property;
-
-			public ResourcePropertyDescriptor(PropGridDataObjectProxy owner, PropertyDescriptor property, Attribute[] attributes)
-				: base(property, attributes)
-			{
-				m_Owner = owner;
-				m_Property = property;
-			}
-
-			public override Type ComponentType { get { return typeof(PropGridDataObjectProxy); } }
-			public override Type PropertyType { get { return m_Property.PropertyType; } }
-			public override bool IsReadOnly { get { return m_Property.IsReadOnly; } }
-			public override bool CanResetValue(object component) { return false; }
-			public override void ResetValue(object component) {}
-			public override bool ShouldSerializeValue(object component) { return false; }
-			public override object GetValue(object component) { return m_Property.GetValue(m_Owner.m_DataObject); }
-			public override void SetValue(object component, object value) { m_Property.SetValue(m_Owner.m_DataObject, value); }
-
-			public override object GetEditor(Type editorBaseType)
-			{
-				object editor = m_Owner.m_EditorHandler != null ? m_Owner.m_EditorHandler(new object[] { m_Owner.m_DataObject }, Name) : null;
-				return editor ?? m_Property.GetEditor(editorBaseType);
-			}
 		}
 	}
 }

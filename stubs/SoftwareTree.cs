@@ -292,9 +292,7 @@ namespace QuataTro.UI.SoftwareTree
 			DocumentBase doc = m_Document as DocumentBase;
 			if (doc == null || !(m_PropertyGrid.SelectedObject is UserBlock) || e.ChangedItem.PropertyDescriptor.Name == "Password")
 				return;
-			doc.CTS.Source = this;
-			doc.CTS.SetModifiedNoUndo(true);
-			doc.CTS.Source = null;
+			doc.CTS.SetModified(null, this);
 		}
 
 		/// <summary>

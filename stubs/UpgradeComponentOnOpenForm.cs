@@ -61,8 +61,7 @@ namespace QuataTro.UI.Sys
 		/// </summary>
 		protected override void OnLoad(EventArgs e)
 		{
-			string key = m_ComponentType == ComponentType.ctPhysical && !String.IsNullOrEmpty(m_Application) ? m_Application : m_ComponentType.ToString();
-			m_Versions.Items.AddRange(InstallInfo.Versions(key));
+			m_Versions.Items.AddRange(InstallInfo.Versions(InstallInfo.ProductKey(m_ComponentType, m_Application)));
 			m_Versions.SelectedIndex = m_Versions.Items.Count - 1;
 			m_OK.Enabled = m_Versions.Items.Count > 0;
 			m_Message.Text = String.Format("This {0} library was saved with version {1} of {2}, which is not installed. "

@@ -68,9 +68,7 @@ namespace QuataTro.UI.Controller
 			DocumentBase doc = m_Document as DocumentBase;
 			if (doc == null)
 				return;
-			doc.CTS.Source = this;
-			doc.CTS.SetModifiedNoUndo(true);
-			doc.CTS.Source = null;
+			doc.CTS.SetModified(null, this);
 		}
 	}
 

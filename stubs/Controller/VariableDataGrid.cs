@@ -231,20 +231,12 @@ namespace QuataTro.UI.Controller
 		}
 
 		/// <summary>
-		/// The text of a cell: the column's property of the row object (or of its parent object).
+		/// The column's property of the row object (or of its parent object, the target).
 		/// </summary>
-		public object CellValue(object row, VariableDataGridColumnDescriptor column)
+		private PropertyDescriptor Property(object row, VariableDataGridColumnDescriptor column, out object target)
 		{
-			object target = Target(row, column);
-			PropertyDescriptor property = target != null ? TypeDescriptor.GetProperties(target)[column.PropertyName] : null;
-			return property != null ? property.GetValue(target) : null;
-		}
-
-		private bool CellReadOnly(object row, VariableDataGridColumnDescriptor column)
-		{
-			object target = Target(row, column);
-			PropertyDescriptor property = target != null ? TypeDescriptor.GetProperties(target)[column.PropertyName] : null;
-			return column.ReadOnly || property == null || property.IsReadOnly;
+			target = Target(row, column);
+			return target != null ? TypeDescriptor.GetProperties(target)[column.PropertyName] : null;
 		}
 
 		/// <summary>
@@ -304,8 +296,11 @@ namespace QuataTro.UI.Controller
 			gridRow.HeaderCell.Value = row == null ? "*" : null;
 			for (int i = 0; i < m_Columns.Count; i++)
 			{
-				gridRow.Cells[i].Value = row != null ? CellValue(row, m_Columns[i]) : null;
-				gridRow.Cells[i].ReadOnly = row != null ? CellReadOnly(row, m_Columns[i]) : i > 0 && m_PrimaryOnlyOnAppend;
+				object target = null;
+				PropertyDescriptor property = row != null ? Property(row, m_Columns[i], out target) : null;
+				gridRow.Cells[i].Value = property != null ? property.GetValue(target) : null;
+				gridRow.Cells[i].ReadOnly = row != null ? m_Columns[i].ReadOnly || property == null || property.IsReadOnly
+					: i > 0 && m_PrimaryOnlyOnAppend;
 			}
 		}
 
@@ -333,8 +328,8 @@ namespace QuataTro.UI.Controller
 		/// </summary>
 		public void SetValue(object row, VariableDataGridColumnDescriptor column, object value)
 		{
-			object target = Target(row, column);
-			PropertyDescriptor property = TypeDescriptor.GetProperties(target)[column.PropertyName];
+			object target;
+			PropertyDescriptor property = Property(row, column, out target);
 			object oldValue = property.GetValue(target);
 			object newValue = value is string && property.PropertyType != typeof(string)
 				? property.Converter.ConvertFromString((string)value) : value;
@@ -356,15 +351,7 @@ namespace QuataTro.UI.Controller
 				return;
 			UndoRecord_Multiple record = new UndoRecord_Multiple(name);
 			record.UndoRecords.Add(new CallbackRecord(name, undo, redo));
-			Doc.CTS.Source = this;
-			try
-			{
-				Doc.CTS.SetModified(record);
-			}
-			finally
-			{
-				Doc.CTS.Source = null;
-			}
+			Doc.CTS.SetModified(record, this);
 		}
 
 		/// <summary>
@@ -455,7 +442,7 @@ namespace QuataTro.UI.Controller
 			if (property == null)
 				return;
 			Reload();
-			NavigateToObject(property.Owner.Object, true);
+			NavigateToObject(property.Object, true);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -525,45 +512,24 @@ namespace QuataTro.UI.Controller
 		}
 
 		/// <summary>
-		/// The editor that the callback gives for a property, or null for the default one.
+		/// A property whose change in the PropertyGrid is recorded as an undoable change of the grid's document.
 		/// </summary>
-		public UITypeEditor EditorFor(string propertyName)
+		internal class EditorPropertyDescriptor : ObjectPropertyDescriptor
 		{
-			return m_Create != null ? m_Create(m_Selection, propertyName) as UITypeEditor : null;
-		}
+			private VariableDataGrid m_Grid;
 
-		internal class EditorPropertyDescriptor : PropertyDescriptor
-		{
-			private PropertyDescriptor m_Inner;
-			private EditorTypeDescriptor m_Owner;
-
-			public EditorPropertyDescriptor(PropertyDescriptor inner, EditorTypeDescriptor owner) : base(inner)
+			public EditorPropertyDescriptor(PropertyDescriptor inner, EditorTypeDescriptor owner)
+				: base(inner, null, owner.m_Object, owner.m_Selection, owner.m_Create)
 			{
-				m_Inner = inner;
-				m_Owner = owner;
+				m_Grid = owner.m_Grid;
 			}
 
-			public override object GetEditor(Type editorBaseType)
-			{
-				UITypeEditor editor = editorBaseType == typeof(UITypeEditor) ? m_Owner.EditorFor(Name) : null;
-				return editor != null ? editor : m_Inner.GetEditor(editorBaseType);
-			}
-
-			public EditorTypeDescriptor Owner { get { return m_Owner; } }
-			public override Type ComponentType { get { return m_Inner.ComponentType; } }
-			public override bool IsReadOnly { get { return m_Inner.IsReadOnly; } }
-			public override Type PropertyType { get { return m_Inner.PropertyType; } }
-			public override bool CanResetValue(object component) { return false; }
-			public override object GetValue(object component) { return m_Inner.GetValue(m_Owner.m_Object); }
-			public override void ResetValue(object component) {}
 			public override void SetValue(object component, object value)
 			{
-				object target = m_Owner.m_Object;
-				object oldValue = m_Inner.GetValue(target);
-				m_Inner.SetValue(target, value);
-				m_Owner.m_Grid.Record("Change " + Name, delegate { m_Inner.SetValue(target, oldValue); }, delegate { m_Inner.SetValue(target, value); });
+				object oldValue = GetValue(component);
+				base.SetValue(component, value);
+				m_Grid.Record("Change " + Name, delegate { base.SetValue(component, oldValue); }, delegate { base.SetValue(component, value); });
 			}
-			public override bool ShouldSerializeValue(object component) { return false; }
 		}
 	}
 }

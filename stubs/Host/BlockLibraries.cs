@@ -53,7 +53,7 @@ namespace QuataTro.Host
 				LibraryContainer container = Container;
 				if (container != null)
 					foreach (IBlockLibraryInfo info in container.RequiredLibraries)
-						if (String.Compare(System.IO.Path.GetFileNameWithoutExtension(info.Name.Replace('\\', System.IO.Path.DirectorySeparatorChar)), Name, true) == 0)
+						if (String.Compare(LibraryContainer.LibraryName(info), Name, true) == 0)
 							return LibraryType.ltRequired;
 				return LibraryType.ltOptional;
 			}

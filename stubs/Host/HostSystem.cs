@@ -49,14 +49,7 @@ namespace QuataTro.Host
 
 		public IEnumerable Versions
 		{
-			get
-			{
-				List<string> versions = new List<string>();
-				foreach (string dir in Directory.GetDirectories(m_Directory))
-					versions.Add(Path.GetFileName(dir));
-				versions.Sort(StringComparer.Ordinal);
-				return versions;
-			}
+			get { return InstallInfo.FolderNames(m_Directory); }
 		}
 	}
 

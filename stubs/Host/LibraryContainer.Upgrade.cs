@@ -45,7 +45,7 @@ namespace QuataTro.Host
 				m_Libraries.RemoveAt(i);
 				m_Libraries.Insert(i, upgraded);
 				errorContext.ReportError(upgraded.Location, ErrorType.Information,
-					String.Format("{0} {1} replaced by {2} ({3}).", library.Name, library.ProductVersion, upgraded.ProductVersion, path.Substring(InstallInfo.RootInstallDirectory.Length + 1)));
+					String.Format("{0} {1} replaced by {2} ({3}).", library.Name, library.ProductVersion, upgraded.ProductVersion, InstallRelative(path)));
 			}
 			foreach (IBlockLibraryInfo info in RequiredLibraries)
 			{
@@ -54,11 +54,6 @@ namespace QuataTro.Host
 					errorContext.ReportError(((ModelNode)m_Libraries.Reference(newProduct[name])).Location, ErrorType.Information,
 						String.Format("Required library {0} referenced.", name));
 			}
-		}
-
-		private static string LibraryName(IBlockLibraryInfo info)
-		{
-			return Path.GetFileNameWithoutExtension(info.Name.Replace('\\', Path.DirectorySeparatorChar));
 		}
 
 		/// <summary>
@@ -70,7 +65,7 @@ namespace QuataTro.Host
 			ArrayList infos = RequiredLibraries;
 			infos.AddRange(OptionalLibraries ?? new ArrayList());
 			foreach (IBlockLibraryInfo info in infos)
-				files[LibraryName(info)] = Path.GetFullPath(Path.Combine(ProductDefinitionPath, info.Name.Replace('\\', Path.DirectorySeparatorChar)));
+				files[LibraryName(info)] = Path.GetFullPath(ProductLibraryFile(info));
 			return files;
 		}
 
@@ -83,10 +78,7 @@ namespace QuataTro.Host
 			string dir = Path.Combine(Path.Combine(ProductDefinitionPath, "External"), library.Name);
 			if (!Directory.Exists(dir) || ExternalLibraryUpgradeChoice == null)
 				return null;
-			List<string> versions = new List<string>();
-			foreach (string sub in Directory.GetDirectories(dir))
-				versions.Add(Path.GetFileName(sub));
-			versions.Sort(StringComparer.Ordinal);
+			List<string> versions = InstallInfo.FolderNames(dir);
 			ExternalLibraryUpgradeChoiceEventArgs e = new ExternalLibraryUpgradeChoiceEventArgs(library.Name, library.ProductVersion, versions);
 			if (versions.Count > 0)
 				ExternalLibraryUpgradeChoice(this, e);

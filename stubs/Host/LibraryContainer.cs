@@ -75,10 +75,7 @@ namespace QuataTro.Host
 		{
 			get
 			{
-				string key = m_LibraryType.ToString();
-				if (m_LibraryType == ComponentType.ctPhysical && m_Application.Length > 0)
-					key = m_Application;
-				string dir = InstallInfo.ProductDirectory(key);
+				string dir = InstallInfo.ProductDirectory(InstallInfo.ProductKey(m_LibraryType, m_Application));
 				if (dir != null && m_SubType.Length > 0 && m_LibraryType.ToString().StartsWith("ctProduct"))
 					dir = Path.Combine(dir, m_SubType);
 				return dir;
@@ -154,14 +151,29 @@ namespace QuataTro.Host
 			}
 		}
 
+		/// <summary>
+		/// The name a library of the product definition is referenced by: its file's name.
+		/// </summary>
+		internal static string LibraryName(IBlockLibraryInfo info)
+		{
+			return Path.GetFileNameWithoutExtension(info.Name.Replace('\\', Path.DirectorySeparatorChar));
+		}
+
+		/// <summary>
+		/// The file of a library of the product version.
+		/// </summary>
+		private string ProductLibraryFile(IBlockLibraryInfo info)
+		{
+			return Path.Combine(ProductDefinitionPath, info.Name.Replace('\\', Path.DirectorySeparatorChar));
+		}
+
 		public bool IsProductInstalledCorrectly(ref string badProduct)
 		{
-			string dir = ProductDefinitionPath;
-			if (dir == null)
+			if (ProductDefinitionPath == null)
 				return true;
 			foreach (IBlockLibraryInfo info in RequiredLibraries)
 			{
-				if (!File.Exists(Path.Combine(dir, info.Name.Replace('\\', Path.DirectorySeparatorChar))))
+				if (!File.Exists(ProductLibraryFile(info)))
 				{
 					badProduct = info.Name;
 					return false;
@@ -238,6 +250,15 @@ namespace QuataTro.Host
 			m_ReadOnly = (File.GetAttributes(FilePath) & FileAttributes.ReadOnly) != 0;
 		}
 
+		/// <summary>
+		/// A path under the install root relative to it; any other path as it is.
+		/// </summary>
+		private static string InstallRelative(string path)
+		{
+			string installRoot = InstallInfo.RootInstallDirectory + Path.DirectorySeparatorChar;
+			return path.StartsWith(installRoot) ? path.Substring(installRoot.Length) : path;
+		}
+
 		public void Save()
 		{
 			XmlDocument doc = new XmlDocument();
@@ -249,14 +270,13 @@ namespace QuataTro.Host
 			root.SetAttribute("Version", m_ProductVersion);
 			if (m_SubType.Length > 0)
 				root.SetAttribute("SubType", m_SubType);
-			string installRoot = InstallInfo.RootInstallDirectory + Path.DirectorySeparatorChar;
 			foreach (object library in m_Libraries)
 			{
 				if (library is FunctionLibrary)
 				{
 					string path = ((FunctionLibrary)library).Path;
 					XmlElement e = doc.CreateElement("Reference");
-					e.SetAttribute("Path", path.StartsWith(installRoot) ? path.Substring(installRoot.Length) : path);
+					e.SetAttribute("Path", InstallRelative(path));
 					root.AppendChild(e);
 				}
 				else

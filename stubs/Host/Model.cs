@@ -204,12 +204,10 @@ namespace QuataTro.Host
 		{
 			if (m_Connection.Length == 0)
 				return null;
-			ModelNode block = m_Parent;
-			while (block != null && !(block is UserBlock))
-				block = block.m_Parent;
+			UserBlock block = OwnerBlock;
 			if (block != null)
 			{
-				foreach (object symbol in ((UserBlock)block).SymbolList)
+				foreach (object symbol in block.SymbolList)
 					if (symbol != this && String.Compare(((ModelNode)symbol).Name, m_Connection, true) == 0)
 						return (Variable)symbol;
 			}

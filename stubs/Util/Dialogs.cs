@@ -1,6 +1,7 @@
 // Stand-in for the framework's dialogs (QuataTro.Util): message box with own buttons, About, pick-a-thing list,
 // password entry, and the how-to guide menu items.
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -135,6 +136,24 @@ namespace QuataTro.Util
 		public string Message
 		{
 			set { m_Message.Text = value; }
+		}
+
+		/// <summary>
+		/// Lists the items by their text and gives the one picked, or null on Cancel or with none selected.
+		/// </summary>
+		internal static object Pick(IWin32Window owner, string title, string message, IEnumerable items)
+		{
+			using (PickSomethingDialog dlg = new PickSomethingDialog(title, ViewModes.DetailView, CheckBoxModes.NoCheckBoxes, false))
+			{
+				dlg.Message = message;
+				foreach (object item in items)
+					dlg.ListViewItems.Add(item.ToString()).Tag = item;
+				if (dlg.ShowDialog(owner) == DialogResult.OK)
+					foreach (ListViewItem item in dlg.ListViewItems)
+						if (item.Selected)
+							return item.Tag;
+			}
+			return null;
 		}
 	}
 

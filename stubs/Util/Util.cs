@@ -3,7 +3,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.IO;
 using System.Windows.Forms;
 using QuataTro.Automation;
@@ -60,6 +62,44 @@ namespace QuataTro.Util
 	public delegate void FileSystemEventHandlerEx(object sender, FileSystemEventArgs e, DateTime prevModTime);
 	public delegate object PropertyEditorCreateHandler(object[] dataObjects, string propertyName);
 	public delegate void PropertyEditorValueChangedHandler(object proxy, object obj, string propName, object newValue);
+
+	/// <summary>
+	/// A property of an object that a PropertyGrid shows through a wrapper: the value is the object's, the editor
+	/// the one the editor callback gives for the selection, else the default.
+	/// </summary>
+	public class ObjectPropertyDescriptor : PropertyDescriptor
+	{
+		private PropertyDescriptor m_Inner;
+		private object m_Object;
+		private object[] m_Selection;
+		private PropertyEditorCreateHandler m_Create;
+
+		public ObjectPropertyDescriptor(PropertyDescriptor inner, Attribute[] attributes, object obj, object[] selection,
+			PropertyEditorCreateHandler create) : base(inner, attributes ?? new Attribute[0])
+		{
+			m_Inner = inner;
+			m_Object = obj;
+			m_Selection = selection;
+			m_Create = create;
+		}
+
+		public object Object { get { return m_Object; } }
+
+		public override object GetEditor(Type editorBaseType)
+		{
+			object editor = m_Create != null && editorBaseType == typeof(UITypeEditor) ? m_Create(m_Selection, Name) as UITypeEditor : null;
+			return editor ?? m_Inner.GetEditor(editorBaseType);
+		}
+
+		public override Type ComponentType { get { return m_Inner.ComponentType; } }
+		public override bool IsReadOnly { get { return m_Inner.IsReadOnly; } }
+		public override Type PropertyType { get { return m_Inner.PropertyType; } }
+		public override bool CanResetValue(object component) { return false; }
+		public override object GetValue(object component) { return m_Inner.GetValue(m_Object); }
+		public override void ResetValue(object component) {}
+		public override void SetValue(object component, object value) { m_Inner.SetValue(m_Object, value); }
+		public override bool ShouldSerializeValue(object component) { return false; }
+	}
 
 	public static class GlobalResources
 	{
@@ -170,6 +210,14 @@ namespace QuataTro.Util
 		public static string LS2100eDirectory { get { return Path.Combine(RootInstallDirectory, "LS2100e"); } }
 
 		/// <summary>
+		/// The install key of a library kind: a physical library's application where it has one, else the kind.
+		/// </summary>
+		internal static string ProductKey(ComponentType kind, string application)
+		{
+			return kind == ComponentType.ctPhysical && !String.IsNullOrEmpty(application) ? application : kind.ToString();
+		}
+
+		/// <summary>
 		/// The product folder of an install key: an application name or a library kind.
 		/// </summary>
 		public static string ProductDirectory(string key)
@@ -196,21 +244,26 @@ namespace QuataTro.Util
 
 		public static string[] Versions(string key, string subKey, VersionIsSupportedCallbackDelegate filter)
 		{
-			List<string> versions = new List<string>();
 			string dir = ProductDirectory(key);
 			if (dir != null && !String.IsNullOrEmpty(subKey))
 				dir = Path.Combine(dir, subKey);
-			if (dir != null && Directory.Exists(dir))
-			{
-				foreach (string sub in Directory.GetDirectories(dir))
-				{
-					string version = Path.GetFileName(sub);
-					if (filter == null || filter(version))
-						versions.Add(version);
-				}
-			}
-			versions.Sort(StringComparer.Ordinal);
+			List<string> versions = FolderNames(dir);
+			if (filter != null)
+				versions.RemoveAll(delegate(string version) { return !filter(version); });
 			return versions.ToArray();
+		}
+
+		/// <summary>
+		/// The names of a folder's subfolders in ordinal order; none when the folder is missing.
+		/// </summary>
+		internal static List<string> FolderNames(string dir)
+		{
+			List<string> names = new List<string>();
+			if (dir != null && Directory.Exists(dir))
+				foreach (string sub in Directory.GetDirectories(dir))
+					names.Add(Path.GetFileName(sub));
+			names.Sort(StringComparer.Ordinal);
+			return names;
 		}
 	}
 

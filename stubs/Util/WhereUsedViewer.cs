@@ -57,15 +57,9 @@ namespace QuataTro.Util
 		/// </summary>
 		private void Browse()
 		{
-			PickSomethingDialog dlg = new PickSomethingDialog("Where Used", PickSomethingDialog.ViewModes.DetailView,
-				PickSomethingDialog.CheckBoxModes.NoCheckBoxes, false);
-			dlg.Message = "Pick the variable to show.";
-			foreach (IVariable variable in RootSymbolList)
-				dlg.ListViewItems.Add(variable.Name).Tag = variable;
-			if (dlg.ShowDialog(FindForm()) == DialogResult.OK)
-				foreach (ListViewItem item in dlg.ListViewItems)
-					if (item.Selected)
-						WhereUsedVariable = (IVariable)item.Tag;
+			IVariable picked = (IVariable)PickSomethingDialog.Pick(FindForm(), "Where Used", "Pick the variable to show.", RootSymbolList);
+			if (picked != null)
+				WhereUsedVariable = picked;
 		}
 
 		public IComponentFrameWnd ComponentFrame
