@@ -36,9 +36,7 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void ValidateListsThePlantedFaultsAndALineLeadsToItsPlace()
 		{
-			string folder = Sample.CopyWorkspace();
-			string file = Path.Combine(folder, "Sample", "Library.xml");
-			File.WriteAllText(file, File.ReadAllText(file)
+			string folder = Sample.CopyWorkspace(xml => xml
 				.Replace("Connection=\"PumpOn\"", "Connection=\"PumpOff\"")
 				.Replace("Name=\"PumpMode\"", "Name=\"pumpspeed\"")
 				.Replace("Type=\"OR\"", "Type=\"XOR\""));

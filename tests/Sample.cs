@@ -27,6 +27,17 @@ namespace QuataTro.UI.Library.Tests
 			return target;
 		}
 
+		/// <summary>
+		/// A copy of the sample workspace whose Sample/Library.xml has the edit applied.
+		/// </summary>
+		public static string CopyWorkspace(Func<string, string> edit)
+		{
+			string folder = CopyWorkspace();
+			string file = Path.Combine(Path.Combine(folder, "Sample"), "Library.xml");
+			File.WriteAllText(file, edit(File.ReadAllText(file)));
+			return folder;
+		}
+
 		public static void Copy(string source, string target)
 		{
 			Directory.CreateDirectory(target);

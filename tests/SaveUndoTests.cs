@@ -9,17 +9,6 @@ namespace QuataTro.UI.Library.Tests
 {
 	public class SaveUndoTests
 	{
-		/// <summary>
-		/// A copy of the sample workspace whose Library.xml has the edit applied.
-		/// </summary>
-		private static string Workspace(Func<string, string> edit)
-		{
-			string folder = Sample.CopyWorkspace();
-			string file = Path.Combine(Path.Combine(folder, "Sample"), "Library.xml");
-			File.WriteAllText(file, edit(File.ReadAllText(file)));
-			return folder;
-		}
-
 		private static string WithBlock(string type, string xml)
 		{
 			return xml.Replace("Type=\"AND\"", "Type=\"" + type + "\"");
@@ -53,7 +42,7 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void ReferencingTheMissingBlocksLibraryAndSavingKeepsItOnReopen()
 		{
-			string folder = Workspace(xml => WithBlock("ADD", xml));
+			string folder = Sample.CopyWorkspace(xml => WithBlock("ADD", xml));
 			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
 			{
 				AnswerBrowser(true, "OK");
@@ -98,7 +87,7 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void UndoOfTheBrowsersRemovalPutsTheLibraryBackAtItsPlaceAndRedoRemovesItAgain()
 		{
-			string folder = Workspace(xml => xml.Replace("<UserBlockLibrary ", "<Reference Path=\"MarkVIe/1.0/MathBlocks/MathBlocks.xml\" />\n  <UserBlockLibrary "));
+			string folder = Sample.CopyWorkspace(xml => xml.Replace("<UserBlockLibrary ", "<Reference Path=\"MarkVIe/1.0/MathBlocks/MathBlocks.xml\" />\n  <UserBlockLibrary "));
 			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
 			{
 				IBlockLibraries libraries = frame.LibraryContainer.Libraries;
@@ -116,7 +105,7 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void CancellingTheBrowserOnABlockNotFoundChangesNothing()
 		{
-			using (LibraryFrameWnd frame = Sample.Open(Workspace(xml => WithBlock("ADD", xml)), "Sample"))
+			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(xml => WithBlock("ADD", xml)), "Sample"))
 			{
 				AnswerBrowser(true, "Cancel");
 				frame.Show();

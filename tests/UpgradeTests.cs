@@ -27,14 +27,6 @@ namespace QuataTro.UI.Library.Tests
 			return root;
 		}
 
-		private static string EditSample(string from, string to)
-		{
-			string ws = Sample.CopyWorkspace();
-			string file = Path.Combine(ws, "Sample", "Library.xml");
-			File.WriteAllText(file, File.ReadAllText(file).Replace(from, to));
-			return ws;
-		}
-
 		private static string RunWizard(LibraryFrameWnd frame, Action<System.Windows.Forms.Form> next = null)
 		{
 			string page = null;
@@ -67,7 +59,7 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void WithNoNewerVersionFinishChangesNothing()
 		{
-			using (LibraryFrameWnd frame = Sample.Open(EditSample("1.0", "2.0"), "Sample"))
+			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(xml => xml.Replace("1.0", "2.0")), "Sample"))
 			{
 				Assert.Equal("NoNewerVersionsPage", RunWizard(frame));
 				Assert.Equal("2.0", frame.LibraryContainer.ProductVersion);
@@ -104,7 +96,7 @@ namespace QuataTro.UI.Library.Tests
 				Directory.CreateDirectory(dir);
 				File.WriteAllText(Path.Combine(dir, "Ext.xml"), "<FunctionLibrary Version=\"" + v + "\" />");
 			}
-			string ws = EditSample("<UserBlockLibrary ", "<Reference Path=\"MarkVIe/1.0/External/Ext/1.0/Ext.xml\" /><UserBlockLibrary ");
+			string ws = Sample.CopyWorkspace(xml => xml.Replace("<UserBlockLibrary ", "<Reference Path=\"MarkVIe/1.0/External/Ext/1.0/Ext.xml\" /><UserBlockLibrary "));
 			using (LibraryFrameWnd frame = Sample.Open(ws, "Sample"))
 			{
 				RunWizard(frame, box => Sample.Click(box, "OK"));
@@ -115,7 +107,7 @@ namespace QuataTro.UI.Library.Tests
 		[Fact]
 		public void VersionNotInstalledOffersTheUpgradeOnOpen()
 		{
-			string ws = EditSample("Version=\"1.0\"", "Version=\"0.5\"");
+			string ws = Sample.CopyWorkspace(xml => xml.Replace("Version=\"1.0\"", "Version=\"0.5\""));
 			GEException ex = Assert.Throws<GEException>(() => Sample.Proxy(new HostWorkspace(ws), "Sample").LoadComponent(new ErrorContext(), null));
 			GEException inner = (GEException)ex.InnerException.InnerException;
 			Assert.Equal(ExceptionResources.ProductVersionNotInstalled, inner.ExceptionBaseText);
