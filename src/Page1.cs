@@ -41,7 +41,8 @@ namespace QuataTro.UI.Library
 									 ComponentType.cMethodLibrary.ToString(),
 									 ComponentType.cComponentParamDefLibrary.ToString(),
 									 ComponentType.cFunctionLibrary.ToString(),
-									 ComponentType.cScriptFunctionLibrary.ToString()};
+									 ComponentType.cScriptFunctionLibrary.ToString(),
+									 ComponentType.ctPhysical.ToString()};
 			// construct combo
 
 			foreach (string t in m_Types)
@@ -90,6 +91,7 @@ namespace QuataTro.UI.Library
 			this.m_TypeComboBox.Size = new System.Drawing.Size(121, 21);
 			this.m_TypeComboBox.TabIndex = 3;
 			m_Validator.SetValidatorType(this.m_TypeComboBox, QuataTro.Util.ValidatorEx.ValidatorTypeEx.TextBox);
+			this.m_TypeComboBox.SelectedIndexChanged += new System.EventHandler(this.textBoxName_TextChanged);
 			// 
 			// label2
 			// 
@@ -241,7 +243,7 @@ namespace QuataTro.UI.Library
 
 		private void textBoxName_TextChanged(object sender, System.EventArgs e)
 		{
-			// Only name edits refresh the button; the type combo has no handler here.
+			// Name and type edits both refresh the button.
 			Wizard.NextOrFinishButton.Enabled = (m_Validator.InvalidCount == 0);
 		}
 

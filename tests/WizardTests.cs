@@ -19,30 +19,43 @@ namespace QuataTro.UI.Library.Tests
 
 		static void Fill(Form wizard, string name)
 		{
-			((ComboBox)wizard.Controls.Find("m_TypeComboBox", true)[0]).SelectedItem = "cFunctionLibrary";
 			wizard.Controls.Find("textBoxName", true)[0].Text = name;
+			((ComboBox)wizard.Controls.Find("m_TypeComboBox", true)[0]).SelectedItem = "ctPhysical";
 		}
 
 		[Fact]
 		public void TheWizardCreatesAContainerThatOpens()
 		{
 			string folder = Sample.CopyWorkspace();
-			bool nextAtStart = true;
+			bool nextAtStart = true, nextAfterFill = false;
+			string version = null, ticked = null;
 			ILibraryContainer created = Run(new HostWorkspace(folder), w =>
 			{
 				nextAtStart = w.NextOrFinishButton.Enabled;
 				Fill(w, "Pumps");
+				nextAfterFill = w.NextOrFinishButton.Enabled;
 				Sample.Click(w, "Next >");
+				version = w.Controls.Find("comboBoxVersion", true)[0].Text;
+				foreach (ListViewItem item in ((ListView)w.Controls.Find("m_OptionalLibrariesList", true)[0]).CheckedItems)
+					ticked += item.Text;
 				Sample.Click(w, "Finish");
 			});
 			Assert.False(nextAtStart);
+			Assert.True(nextAfterFill);
+			Assert.Equal("2.0", version);
+			Assert.Equal("MathBlocks\\MathBlocks.xml", ticked);
 			Assert.Equal("Pumps", created.Name);
 			XmlDocument doc = new XmlDocument();
 			doc.Load(Path.Combine(folder, "Pumps", "Library.xml"));
-			Assert.Equal("Pumps", doc.DocumentElement.GetAttribute("Name"));
-			Assert.Equal("cFunctionLibrary", doc.DocumentElement.GetAttribute("Type"));
+			Assert.Equal("ctPhysical", doc.DocumentElement.GetAttribute("Type"));
+			Assert.Equal("MarkVIe", doc.DocumentElement.GetAttribute("Application"));
+			Assert.Equal("2.0", doc.DocumentElement.GetAttribute("Version"));
+			XmlNodeList references = doc.SelectNodes("/LibraryContainer/Reference/@Path");
+			Assert.Equal(2, references.Count);
+			Assert.EndsWith("2.0/StdBlocks/StdBlocks.xml", references[0].Value.Replace('\\', '/'));
+			Assert.EndsWith("2.0/MathBlocks/MathBlocks.xml", references[1].Value.Replace('\\', '/'));
 			using (LibraryFrameWnd frame = Sample.Open(folder, "Pumps"))
-				Assert.Equal(ComponentType.cFunctionLibrary, frame.LibraryContainer.LibraryType);
+				Assert.Equal(2, frame.LibraryContainer.Libraries.Count);
 		}
 
 		[Fact]
@@ -73,11 +86,14 @@ namespace QuataTro.UI.Library.Tests
 		public void ANameInUseShowsTheErrorAndStaysOnPage1()
 		{
 			string folder = Sample.CopyWorkspace();
+			string kept = Path.Combine(folder, "Keep", "notes.txt");
+			Directory.CreateDirectory(Path.GetDirectoryName(kept));
+			File.WriteAllText(kept, "the user's");
 			string caption = null;
 			WizardPage page = null;
 			ILibraryContainer created = Run(new HostWorkspace(folder), w =>
 			{
-				Fill(w, "Sample");
+				Fill(w, "Keep");
 				Timer timer = new Timer { Interval = 50 };
 				timer.Tick += delegate
 				{
@@ -100,7 +116,7 @@ namespace QuataTro.UI.Library.Tests
 			Assert.Equal(GlobalResources.Error, caption);
 			Assert.IsType<Page1>(page);
 			Assert.Null(created);
-			Assert.True(File.Exists(Path.Combine(folder, "Sample", "Library.xml")));
+			Assert.True(File.Exists(kept));
 		}
 	}
 }

@@ -144,7 +144,7 @@ namespace QuataTro.Host
 
 		public bool Exists(string name)
 		{
-			return m_Added.ContainsKey(name) || File.Exists(FileOf(name));
+			return m_Added.ContainsKey(name) || Directory.Exists(Path.Combine(m_WorkingDirectory, name));
 		}
 
 		/// <summary>
