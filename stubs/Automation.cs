@@ -75,6 +75,7 @@ namespace QuataTro.Automation
 		public static string BlankName { get { return "The name must not be blank."; } }
 		public static string CannotCreateObject { get { return "Cannot create the object {0}."; } }
 		public static string NameInUse { get { return "The name {0} is already in use."; } }
+		public static string LibraryNotFound { get { return "There is no library container named {0}."; } }
 	}
 
 	/// <summary>

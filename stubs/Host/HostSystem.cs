@@ -154,6 +154,8 @@ namespace QuataTro.Host
 		public LibContainerInfo GetLibraryInfo(string name)
 		{
 			ComponentType type = ComponentType.Library;
+			if (!Exists(name))
+				throw new GEException(ExceptionResources.LibraryNotFound, name);
 			if (File.Exists(FileOf(name)))
 			{
 				try
@@ -218,7 +220,7 @@ namespace QuataTro.Host
 			if (m_Added.ContainsKey(name))
 				return m_Added[name];
 			if (!File.Exists(FileOf(name)))
-				throw new GEException(ExceptionResources.CorruptConfigFile, FileOf(name));
+				throw new GEException(ExceptionResources.LibraryNotFound, name);
 			LibraryContainer container = new LibraryContainer(this, name);
 			container.ErrorContext = errorContext;
 			container.Load();
