@@ -3,12 +3,14 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using QuataTro.Automation;
 using QuataTro.DocumentView;
 using QuataTro.Host;
 using QuataTro.InternalInterfaces;
+using QuataTro.Util;
 
 namespace QuataTro.UI.SoftwareTree
 {
@@ -82,6 +84,7 @@ namespace QuataTro.UI.SoftwareTree
 		private IDocument m_Document;
 		private ISoftwareDetailViewFactory m_Factory;
 		private bool m_Rebuilding;
+		private Hashtable m_Values = new Hashtable();
 
 		public SoftwareControl()
 		{
@@ -280,19 +283,28 @@ namespace QuataTro.UI.SoftwareTree
 			else
 				m_DetailView.SetDetailView(view, true);
 			if (view != null && var == null && obj is UserBlock)
+			{
 				m_PropertyGrid.SelectedObject = obj;
+				foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(obj))
+					m_Values[property.Name] = property.GetValue(obj);
+			}
 		}
 
 		/// <summary>
-		/// A property of the user block shown in the PropertyGrid marks the document modified; a password
-		/// change does so through the protection's PasswordChanged.
+		/// A property of the user block shown in the PropertyGrid is one undoable change of the document, from the
+		/// value it had when shown or last changed (Mono's OldValue holds the new one); a password change marks the
+		/// document modified through the protection's PasswordChanged.
 		/// </summary>
 		private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
 		{
 			DocumentBase doc = m_Document as DocumentBase;
-			if (doc == null || !(m_PropertyGrid.SelectedObject is UserBlock) || e.ChangedItem.PropertyDescriptor.Name == "Password")
+			PropertyDescriptor property = e.ChangedItem.PropertyDescriptor;
+			if (doc == null || !(m_PropertyGrid.SelectedObject is UserBlock) || property.Name == "Password")
 				return;
-			doc.CTS.SetModified(null, this);
+			UndoRecord_Multiple record = new UndoRecord_Multiple("Change " + property.Name);
+			record.UndoRecords.Add(new UndoRecord_PropertyChange(m_PropertyGrid.SelectedObject, property, m_Values[property.Name], e.ChangedItem.Value));
+			m_Values[property.Name] = e.ChangedItem.Value;
+			doc.CTS.SetModified(record, this);
 		}
 
 		/// <summary>

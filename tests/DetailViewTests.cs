@@ -18,7 +18,7 @@ namespace QuataTro.UI.Library.Tests
 		/// Selects the tree node at the path of names and gives the detail view's control; the tree raises
 		/// AfterSelect only once it has its handle.
 		/// </summary>
-		private static Control Select(LibraryFrameWnd frame, params string[] path)
+		internal static Control Select(LibraryFrameWnd frame, params string[] path)
 		{
 			SoftwareControl control = (SoftwareControl)frame.SoftwareControl;
 			TreeNodeCollection nodes = control.SoftwareTree.Nodes;

@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using QuataTro.Automation;
+using QuataTro.Host;
+using QuataTro.UI.Controller;
+using QuataTro.UI.SoftwareTree;
 using QuataTro.Util;
 using Xunit;
 
@@ -112,6 +116,53 @@ namespace QuataTro.UI.Library.Tests
 				Assert.Equal(new[] { "StdBlocks", "Pumping" }, frame.LibraryContainer.Libraries.GetLibraries());
 				Assert.False(frame.ComponentDoc.CTS.CanUndo());
 				Assert.False(frame.ComponentDoc.CTS.IsDirty());
+			}
+		}
+
+		/// <summary>
+		/// Enters the text as the PropertyGrid's value of the shown object's property, as its edit box does.
+		/// </summary>
+		private static void Enter(PropertyGrid grid, string label, string text)
+		{
+			GridItem root = grid.SelectedGridItem;
+			while (root.Parent != null)
+				root = root.Parent;
+			GridItem item = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).First(i => i.Label == label);
+			item.GetType().GetMethod("SetValue", new[] { typeof(object), typeof(string).MakeByRefType() }).Invoke(item, new object[] { text, null });
+		}
+
+		private static void EnterCell(DataGridView grid, int row, int column, string text)
+		{
+			grid.CurrentCell = grid[column, row];
+			grid.BeginEdit(true);
+			grid.EditingControl.Text = text;
+			grid.EndEdit();
+		}
+
+		[Fact]
+		public void PropertyGridAndTableEditsAreUndoneAndRedoneAndAnUnchangedCellRecordsNothing()
+		{
+			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(), "Sample"))
+			{
+				frame.Show();
+				SoftwareControl control = (SoftwareControl)frame.SoftwareControl;
+				DetailViewTests.Select(frame, "Pumping", "PumpCtl");
+				UserBlock block = (UserBlock)control.PropertyGrid.SelectedObject;
+				Enter(control.PropertyGrid, "Description", "Edited");
+				Assert.Equal("Edited", block.Description);
+				TableDefEditControl table = (TableDefEditControl)DetailViewTests.Select(frame, "Pumping", "FlowCurve");
+				TableRow row = (TableRow)table.Grid.Rows[1].DataBoundItem;
+				EnterCell(table.Grid, 1, 1, "120");
+				EnterCell(table.Grid, 1, 1, "150");
+				Assert.Equal(new[] { "Change Y", "Change Description" }, frame.ComponentDoc.CTS.UndoRecords.Select(r => r.Name));
+				Assert.True(frame.CommandRouter.Execute("EditUndo"));
+				Assert.Equal(120, row.Y);
+				Assert.True(frame.CommandRouter.Execute("EditUndo"));
+				Assert.Equal("Starts and stops a pump", block.Description);
+				Assert.True(frame.CommandRouter.Execute("EditRedo"));
+				Assert.Equal("Edited", block.Description);
+				Assert.True(frame.CommandRouter.Execute("EditRedo"));
+				Assert.Equal(150, row.Y);
 			}
 		}
 	}

@@ -34,18 +34,21 @@ namespace QuataTro.UI.Controller
 	}
 
 	/// <summary>
-	/// Edits the rows of a table definition; an edit marks the document modified.
+	/// Edits the rows of a table definition; a cell edit that changes its value is one undoable change of the
+	/// document, a deleted row marks it modified.
 	/// </summary>
 	public class TableDefEditControl : UserControl
 	{
 		private DataGridView m_Grid = new DataGridView();
 		private IDocument m_Document;
+		private object m_OldValue;
 
 		public TableDefEditControl()
 		{
 			m_Grid.Dock = DockStyle.Fill;
-			m_Grid.CellValueChanged += delegate { Modified(); };
-			m_Grid.UserDeletedRow += delegate { Modified(); };
+			m_Grid.CellBeginEdit += delegate(object s, DataGridViewCellCancelEventArgs e) { m_OldValue = Property(e.ColumnIndex).GetValue(m_Grid.Rows[e.RowIndex].DataBoundItem); };
+			m_Grid.CellEndEdit += Grid_CellEndEdit;
+			m_Grid.UserDeletedRow += delegate { Modified(null); };
 			Controls.Add(m_Grid);
 		}
 
@@ -63,12 +66,29 @@ namespace QuataTro.UI.Controller
 			m_Grid.DataSource = ((TableDef)target).Rows;
 		}
 
-		private void Modified()
+		private PropertyDescriptor Property(int column)
+		{
+			return TypeDescriptor.GetProperties(typeof(TableRow))[m_Grid.Columns[column].DataPropertyName];
+		}
+
+		private void Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			object row = m_Grid.Rows[e.RowIndex].DataBoundItem;
+			PropertyDescriptor property = Property(e.ColumnIndex);
+			object newValue = property.GetValue(row);
+			if (Equals(m_OldValue, newValue))
+				return;
+			UndoRecord_Multiple record = new UndoRecord_Multiple("Change " + property.Name);
+			record.UndoRecords.Add(new UndoRecord_PropertyChange(row, property, m_OldValue, newValue));
+			Modified(record);
+		}
+
+		private void Modified(IUndoRecordMultiple record)
 		{
 			DocumentBase doc = m_Document as DocumentBase;
 			if (doc == null)
 				return;
-			doc.CTS.SetModified(null, this);
+			doc.CTS.SetModified(record, this);
 		}
 	}
 

@@ -502,4 +502,35 @@ namespace QuataTro.Util
 			m_List.Add(m_Item);
 		}
 	}
+
+	/// <summary>
+	/// A property of an object that was set: undo gives it its old value back, redo the new one.
+	/// </summary>
+	public class UndoRecord_PropertyChange : IUndoRecord
+	{
+		private object m_Target;
+		private PropertyDescriptor m_Property;
+		private object m_OldValue;
+		private object m_NewValue;
+
+		public UndoRecord_PropertyChange(object target, PropertyDescriptor property, object oldValue, object newValue)
+		{
+			m_Target = target;
+			m_Property = property;
+			m_OldValue = oldValue;
+			m_NewValue = newValue;
+		}
+
+		public string Name { get { return "Change " + m_Property.Name; } }
+
+		public void Undo()
+		{
+			m_Property.SetValue(m_Target, m_OldValue);
+		}
+
+		public void Redo()
+		{
+			m_Property.SetValue(m_Target, m_NewValue);
+		}
+	}
 }
