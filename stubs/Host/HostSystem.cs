@@ -154,7 +154,7 @@ namespace QuataTro.Host
 		public LibContainerInfo GetLibraryInfo(string name)
 		{
 			ComponentType type = ComponentType.Library;
-			if (!Exists(name))
+			if (!m_Added.ContainsKey(name) && !File.Exists(FileOf(name)))
 				throw new GEException(ExceptionResources.LibraryNotFound, name);
 			if (File.Exists(FileOf(name)))
 			{
