@@ -36,7 +36,7 @@ namespace QuataTro.UI.SoftwareTree
 
 		protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
 		{
-			e.Cancel = ModifierKeys == Keys.Control;
+			e.Cancel = ModifierKeys == Keys.Control && e.Action == TreeViewAction.ByMouse;
 			base.OnBeforeSelect(e);
 		}
 

@@ -71,6 +71,23 @@ namespace QuataTro.UI.Library.Tests
 			}
 		}
 
+		/// <summary>
+		/// Presses Ctrl+key in the frame as the menus' shortcuts take it, Ctrl held in Mono's X11 keyboard state.
+		/// </summary>
+		private static bool CtrlKey(Form frame, Keys key)
+		{
+			byte[] held = Field<byte[]>(typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null), "key_state_table");
+			held[(int)Keys.ControlKey] = 0x80;
+			try
+			{
+				return (bool)typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frame, new object[] { new Message(), Keys.Control | key });
+			}
+			finally
+			{
+				held[(int)Keys.ControlKey] = 0;
+			}
+		}
+
 		[Fact]
 		public void BackAndForwardWalkTheVisitedNodesNewestFirst()
 		{
@@ -83,10 +100,10 @@ namespace QuataTro.UI.Library.Tests
 					frame.NavigateTo(At(frame, path));
 				Assert.Equal(At(frame, "Pumping.PumpCtl"), ((HistoryItem)frame.HistoryItems[2]).Location);
 				Assert.True(frame.CommandRouter.Execute("GoBack"));
-				Assert.True(frame.CommandRouter.Execute("GoBack"));
+				Assert.True(CtrlKey(frame, Keys.F3));
 				Assert.Equal("Pumping.PumpCtl", Here(frame));
 				Assert.False(frame.CommandRouter.Execute("GoBack"));
-				Assert.True(frame.CommandRouter.Execute("GoForward"));
+				Assert.True(CtrlKey(frame, Keys.F4));
 				Assert.Equal("Pumping.PumpCtl.AND_1", Here(frame));
 				frame.NavigateTo(At(frame, "Pumping.MainProgram"));
 				Assert.Equal(new[] { "MainProgram", "AND_1", "PumpCtl" },
