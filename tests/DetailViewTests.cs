@@ -60,8 +60,17 @@ namespace QuataTro.UI.Library.Tests
 			string folder = Sample.CopyWorkspace();
 			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
 			{
+				frame.Show();
 				VariableDataGrid grid = (VariableDataGrid)Select(frame, "Pumping", "PumpCtl");
 				Assert.Equal(new[] { "Start", "Running", "Latch", "PumpSpeed", "PumpMode" }, grid.Rows.Select(r => ((IVariable)r).Name));
+				// An empty name committed in the append row (*) adds nothing.
+				grid.Grid.CurrentCell = grid.Grid.Rows[5].Cells[0];
+				grid.Grid.BeginEdit(false);
+				grid.Grid.EditingControl.Text = "";
+				grid.Grid.EndEdit();
+				Assert.Equal(5, grid.Rows.Count);
+				Assert.False(frame.ComponentDoc.CTS.IsDirty());
+				Assert.False(frame.ComponentDoc.CTS.CanUndo());
 				grid.AppendNewObject();
 				Assert.Equal("Pin1", ((IVariable)grid.Rows.Last()).Name);
 				Assert.True(frame.CommandRouter.Execute("FileSave"));

@@ -384,7 +384,7 @@ namespace QuataTro.UI.Controller
 		{
 			DataGridViewRow row = m_Grid.Rows[e.RowIndex];
 			object value = row.Cells[e.ColumnIndex].Value;
-			if (row.Tag == null && value == null)
+			if (row.Tag == null && Convert.ToString(value).Length == 0)
 				return;
 			m_Committing = true;
 			try
