@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -76,6 +77,22 @@ namespace QuataTro.UI.Library.Tests
 				Assert.True(frame.CommandRouter.Execute("FileSave"));
 			}
 			Assert.Contains("<Pin Name=\"Pin1\"", File.ReadAllText(Path.Combine(folder, "Sample", "Library.xml")));
+		}
+
+		[Fact]
+		public void TheOneRowOfTheAttributesShowsWhenClicked()
+		{
+			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(), "Sample"))
+			{
+				frame.Show();
+				DataGridView grid = ((VariableDataGrid)Select(frame, "Pumping", "PumpCtl", "Attributes")).Grid;
+				Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
+				MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+				foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
+					typeof(DataGridView).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { click });
+				PropertyGrid properties = ((SoftwareControl)frame.SoftwareControl).PropertyGrid;
+				Assert.Equal("Author", Assert.IsType<UserAttribute>(properties.SelectedObject).Name);
+			}
 		}
 
 		[Fact]

@@ -283,6 +283,7 @@ namespace QuataTro.UI.Controller
 					FillRow(gridRow);
 				}
 				AddAppendRow();
+				m_Grid.ClearSelection();
 			}
 			finally
 			{
