@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -80,7 +82,7 @@ namespace QuataTro.UI.Library.Tests
 		}
 
 		[Fact]
-		public void TheOneRowOfTheAttributesShowsWhenClicked()
+		public void TheOneRowOfTheAttributesShowsWhenClickedAndItsValueEditsAsPlainText()
 		{
 			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(), "Sample"))
 			{
@@ -92,6 +94,18 @@ namespace QuataTro.UI.Library.Tests
 					typeof(DataGridView).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { click });
 				PropertyGrid properties = ((SoftwareControl)frame.SoftwareControl).PropertyGrid;
 				Assert.Equal("Author", Assert.IsType<UserAttribute>(properties.SelectedObject).Name);
+				Application.DoEvents();
+				GridItem value = properties.SelectedGridItem.Parent.GridItems["Value"];
+				string title = null;
+				Sample.Answer(form =>
+				{
+					title = form.Text;
+					form.Controls.OfType<ComboBox>().Single().Text = "Pumps team";
+					Sample.Click(form, "OK");
+				});
+				UITypeEditor editor = (UITypeEditor)value.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+				Assert.Equal("Pumps team", editor.EditValue((ITypeDescriptorContext)value, (IServiceProvider)value, value.Value));
+				Assert.Equal("Value of Author", title);
 			}
 		}
 

@@ -179,7 +179,7 @@ namespace QuataTro.UI.Controller
 
 	/// <summary>
 	/// A variable's value: typed, or one of its enumeration names (giving the name's index), checked against
-	/// its data type.
+	/// its data type. An attribute's value is plain text.
 	/// </summary>
 	public class UIVariableValueEditor : ModalEditor
 	{
@@ -197,17 +197,18 @@ namespace QuataTro.UI.Controller
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			Variable variable = (Variable)Instance(context);
-			string[] names = variable.EnumerationValues.Length > 0 ? variable.EnumerationValues.Split(';') : new string[0];
+			ModelNode instance = (ModelNode)Instance(context);
+			Variable variable = instance as Variable;
+			string[] names = variable != null && variable.EnumerationValues.Length > 0 ? variable.EnumerationValues.Split(';') : new string[0];
 			ComboBox box = new ComboBox();
 			box.DropDownStyle = ComboBoxStyle.Simple;
 			box.Items.AddRange(names);
 			box.Text = value as string;
-			using (Form form = Dialog("Value of " + variable.Name + " (" + variable.DataType + ")", box))
+			using (Form form = Dialog("Value of " + instance.Name + (variable != null ? " (" + variable.DataType + ")" : ""), box))
 			{
 				form.FormClosing += delegate(object s, FormClosingEventArgs e)
 				{
-					if (form.DialogResult == DialogResult.OK && Array.IndexOf(names, box.Text) < 0 && !Valid(variable.DataType, box.Text))
+					if (form.DialogResult == DialogResult.OK && variable != null && Array.IndexOf(names, box.Text) < 0 && !Valid(variable.DataType, box.Text))
 					{
 						MessageBox.Show(form, "'" + box.Text + "' is no " + variable.DataType + " value.", form.Text);
 						e.Cancel = true;
@@ -215,9 +216,9 @@ namespace QuataTro.UI.Controller
 				};
 				if (form.ShowDialog() != DialogResult.OK)
 					return value;
+				int index = Array.IndexOf(names, box.Text);
+				return index >= 0 ? index.ToString() : box.Text;
 			}
-			int index = Array.IndexOf(names, box.Text);
-			return index >= 0 ? index.ToString() : box.Text;
 		}
 	}
 
