@@ -47,6 +47,41 @@ namespace QuataTro.UI.Library.Tests
 			}
 		}
 
+		/// <summary>
+		/// Starts an edit of ValveDelay's GlobalNamePrefix in the window's grid (a dialog reloads its rows).
+		/// </summary>
+		private static bool EditValveDelay(DataGridView grid)
+		{
+			grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => ((IVariable)r.Tag).Name == "ValveDelay").Cells["GlobalNamePrefix"];
+			return grid.BeginEdit(false);
+		}
+
+		[Fact]
+		public void ALockedBlocksVariablesCanBeEditedOnlyWhileItIsUnlocked()
+		{
+			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(), "Sample"))
+			{
+				frame.Show();
+				VariableGridWindow window = ViewGlobalVars(frame);
+				DataGridView grid = window.VarDataGrid.Grid;
+				Assert.False(EditValveDelay(grid));
+				Sample.Answer(form =>
+				{
+					form.Controls["m_Password"].Text = "valve";
+					Sample.Click(form, "OK");
+				});
+				frame.NavigateTo(FindTests.At(frame, "Pumping.ValveCtl"));
+				Assert.True(EditValveDelay(grid));
+				grid.EditingControl.Text = "V";
+				grid.EndEdit();
+				Assert.Equal("V", ((Variable)grid.CurrentRow.Tag).GlobalNamePrefix);
+				Sample.Answer(form => Sample.Click(form, "Yes"));
+				Assert.True(frame.CommandRouter.Execute("RestorePasswordProtection"));
+				Assert.False(EditValveDelay(grid));
+				window.Close();
+			}
+		}
+
 		private class ForeignVariable : ProgramVariable, IControllerVariable
 		{
 			public new object LocalVariable { get { return this.Name; } }

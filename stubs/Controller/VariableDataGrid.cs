@@ -81,6 +81,12 @@ namespace QuataTro.UI.Controller
 			m_Grid.RowHeadersWidth = 24;
 			m_Grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 			m_Grid.CellEndEdit += Grid_CellEndEdit;
+			m_Grid.CellBeginEdit += delegate(object sender, DataGridViewCellCancelEventArgs e)
+			{
+				object row = m_Grid.Rows[e.RowIndex].Tag;
+				IModifiable target = row != null ? Target(row, m_Columns[e.ColumnIndex]) as IModifiable : null;
+				e.Cancel = target != null && target.GetPropertyModifiableInfo(m_Columns[e.ColumnIndex].PropertyName, false).Modifiable != Modifiable.Modifiable;
+			};
 			m_Grid.KeyDown += delegate(object sender, KeyEventArgs e)
 			{
 				if (e.KeyCode != Keys.Delete || m_Grid.IsCurrentCellInEditMode || !m_AllowCut || m_Remove == null)
