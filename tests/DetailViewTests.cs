@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -60,13 +63,50 @@ namespace QuataTro.UI.Library.Tests
 			string folder = Sample.CopyWorkspace();
 			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
 			{
+				frame.Show();
 				VariableDataGrid grid = (VariableDataGrid)Select(frame, "Pumping", "PumpCtl");
 				Assert.Equal(new[] { "Start", "Running", "Latch", "PumpSpeed", "PumpMode" }, grid.Rows.Select(r => ((IVariable)r).Name));
+				// An empty name committed in the append row (*) adds nothing.
+				grid.Grid.CurrentCell = grid.Grid.Rows[5].Cells[0];
+				grid.Grid.BeginEdit(false);
+				grid.Grid.EditingControl.Text = "";
+				grid.Grid.EndEdit();
+				Assert.Equal(5, grid.Rows.Count);
+				Assert.False(frame.ComponentDoc.CTS.IsDirty());
+				Assert.False(frame.ComponentDoc.CTS.CanUndo());
 				grid.AppendNewObject();
 				Assert.Equal("Pin1", ((IVariable)grid.Rows.Last()).Name);
 				Assert.True(frame.CommandRouter.Execute("FileSave"));
 			}
 			Assert.Contains("<Pin Name=\"Pin1\"", File.ReadAllText(Path.Combine(folder, "Sample", "Library.xml")));
+		}
+
+		[Fact]
+		public void TheOneRowOfTheAttributesShowsWhenClickedAndItsValueEditsAsPlainText()
+		{
+			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(), "Sample"))
+			{
+				frame.Show();
+				DataGridView grid = ((VariableDataGrid)Select(frame, "Pumping", "PumpCtl", "Attributes")).Grid;
+				Rectangle cell = grid.GetCellDisplayRectangle(0, 0, false);
+				MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + 5, cell.Y + 5, 0);
+				foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
+					typeof(DataGridView).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { click });
+				PropertyGrid properties = ((SoftwareControl)frame.SoftwareControl).PropertyGrid;
+				Assert.Equal("Author", Assert.IsType<UserAttribute>(properties.SelectedObject).Name);
+				Application.DoEvents();
+				GridItem value = properties.SelectedGridItem.Parent.GridItems["Value"];
+				string title = null;
+				Sample.Answer(form =>
+				{
+					title = form.Text;
+					form.Controls.OfType<ComboBox>().Single().Text = "Pumps team";
+					Sample.Click(form, "OK");
+				});
+				UITypeEditor editor = (UITypeEditor)value.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+				Assert.Equal("Pumps team", editor.EditValue((ITypeDescriptorContext)value, (IServiceProvider)value, value.Value));
+				Assert.Equal("Value of Author", title);
+			}
 		}
 
 		[Fact]
