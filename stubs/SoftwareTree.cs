@@ -301,10 +301,8 @@ namespace QuataTro.UI.SoftwareTree
 			PropertyDescriptor property = e.ChangedItem.PropertyDescriptor;
 			if (doc == null || !(m_PropertyGrid.SelectedObject is UserBlock) || property.Name == "Password")
 				return;
-			UndoRecord_Multiple record = new UndoRecord_Multiple("Change " + property.Name);
-			record.UndoRecords.Add(new UndoRecord_PropertyChange(m_PropertyGrid.SelectedObject, property, m_Values[property.Name], e.ChangedItem.Value));
+			doc.CTS.SetModified(UndoRecord_PropertyChange.Step(m_PropertyGrid.SelectedObject, property, m_Values[property.Name], e.ChangedItem.Value), this);
 			m_Values[property.Name] = e.ChangedItem.Value;
-			doc.CTS.SetModified(record, this);
 		}
 
 		/// <summary>

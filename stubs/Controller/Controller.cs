@@ -78,9 +78,7 @@ namespace QuataTro.UI.Controller
 			object newValue = property.GetValue(row);
 			if (Equals(m_OldValue, newValue))
 				return;
-			UndoRecord_Multiple record = new UndoRecord_Multiple("Change " + property.Name);
-			record.UndoRecords.Add(new UndoRecord_PropertyChange(row, property, m_OldValue, newValue));
-			Modified(record);
+			Modified(UndoRecord_PropertyChange.Step(row, property, m_OldValue, newValue));
 		}
 
 		private void Modified(IUndoRecordMultiple record)

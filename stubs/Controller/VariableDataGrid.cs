@@ -343,11 +343,11 @@ namespace QuataTro.UI.Controller
 			if (Equals(oldValue, newValue))
 				return;
 			property.SetValue(target, newValue);
-			Record("Change " + column.PropertyName,
-				delegate { property.SetValue(target, oldValue); },
-				delegate { property.SetValue(target, newValue); });
 			if (Doc != null)
+			{
+				Doc.CTS.SetModified(UndoRecord_PropertyChange.Step(target, property, oldValue, newValue), this);
 				Doc.UpdateAllViews(this, row, UpdateFlag.ObjectModified);
+			}
 			if (ValueChanged != null)
 				ValueChanged(this, row, column.PropertyName, newValue);
 		}

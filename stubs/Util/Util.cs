@@ -521,6 +521,16 @@ namespace QuataTro.Util
 			m_NewValue = newValue;
 		}
 
+		/// <summary>
+		/// The change as one step of the document's undo list.
+		/// </summary>
+		public static UndoRecord_Multiple Step(object target, PropertyDescriptor property, object oldValue, object newValue)
+		{
+			UndoRecord_Multiple record = new UndoRecord_Multiple("Change " + property.Name);
+			record.UndoRecords.Add(new UndoRecord_PropertyChange(target, property, oldValue, newValue));
+			return record;
+		}
+
 		public string Name { get { return "Change " + m_Property.Name; } }
 
 		public void Undo()
