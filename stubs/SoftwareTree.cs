@@ -246,7 +246,8 @@ namespace QuataTro.UI.SoftwareTree
 		/// <summary>
 		/// Puts the factory's control for the object into the detail area: a variable, attribute or top block is
 		/// shown in its owner's grid. Inside a password protected user block the protection is asked first
-		/// (prompt: whether the password may be asked for); refused, the area stays empty.
+		/// (prompt: whether the password may be asked for); refused, the area stays empty. The area keeps the focus
+		/// of the control it replaces, as Mono loses the focus of a destroyed control for good.
 		/// </summary>
 		public void ShowDetail(object obj)
 		{
@@ -255,6 +256,8 @@ namespace QuataTro.UI.SoftwareTree
 
 		private void ShowDetail(object obj, bool prompt)
 		{
+			if (m_DetailView.ContainsFocus)
+				m_DetailView.Focus();
 			Control view = null;
 			object var = null;
 			if (obj is Variable || obj is UserAttribute || obj is TopUserBlock)

@@ -140,7 +140,7 @@ namespace QuataTro.UI.Library.Tests
 		}
 
 		[Fact]
-		public void PropertyGridAndTableEditsAreUndoneAndRedoneAndAnUnchangedCellRecordsNothing()
+		public void PropertyGridAndTableEditsAreUndoneAndRedoneAndAnUnchangedCellRecordsNothingAndTheDetailAreaKeepsTheFocus()
 		{
 			using (LibraryFrameWnd frame = Sample.Open(Sample.CopyWorkspace(), "Sample"))
 			{
@@ -155,8 +155,10 @@ namespace QuataTro.UI.Library.Tests
 				EnterCell(table.Grid, 1, 1, "120");
 				EnterCell(table.Grid, 1, 1, "150");
 				Assert.Equal(new[] { "Change Y", "Change Description" }, frame.ComponentDoc.CTS.UndoRecords.Select(r => r.Name));
+				table.Grid.Focus();
 				Assert.True(frame.CommandRouter.Execute("EditUndo"));
 				Assert.Equal(120, row.Y);
+				Assert.True(control.DetailView.ContainsFocus);
 				Assert.True(frame.CommandRouter.Execute("EditUndo"));
 				Assert.Equal("Starts and stops a pump", block.Description);
 				Assert.True(frame.CommandRouter.Execute("EditRedo"));
