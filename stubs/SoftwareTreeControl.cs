@@ -40,6 +40,16 @@ namespace QuataTro.UI.SoftwareTree
 			base.OnBeforeSelect(e);
 		}
 
+		/// <summary>
+		/// A click gives the tree the focus before it selects: Mono loses the focus for good when a grid's open cell
+		/// editor closes as the focus leaves it, and keys and shortcuts would then reach nothing.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			Focus();
+			base.OnMouseDown(e);
+		}
+
 		protected override void OnNodeMouseClick(TreeNodeMouseClickEventArgs e)
 		{
 			if (ModifierKeys == Keys.Control)
