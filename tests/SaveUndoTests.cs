@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using QuataTro.Automation;
 using QuataTro.Host;
@@ -151,7 +153,7 @@ namespace QuataTro.UI.Library.Tests
 				Enter(control.PropertyGrid, "Description", "Edited");
 				Assert.Equal("Edited", block.Description);
 				TableDefEditControl table = (TableDefEditControl)DetailViewTests.Select(frame, "Pumping", "FlowCurve");
-				TableRow row = (TableRow)table.Grid.Rows[1].DataBoundItem;
+				TableRow row = (TableRow)table.Grid.Rows[1].Tag;
 				EnterCell(table.Grid, 1, 1, "120");
 				EnterCell(table.Grid, 1, 1, "150");
 				Assert.Equal(new[] { "Change Y", "Change Description" }, frame.ComponentDoc.CTS.UndoRecords.Select(r => r.Name));
@@ -166,6 +168,45 @@ namespace QuataTro.UI.Library.Tests
 				Assert.True(frame.CommandRouter.Execute("EditRedo"));
 				Assert.Equal(150, row.Y);
 			}
+		}
+
+		/// <summary>
+		/// Makes the edit in FlowCurve's table editor, sees the document marked modified and saves it; gives back
+		/// the rows written, as X/Y.
+		/// </summary>
+		private static string[] EditTableAndSave(Action<DataGridView> edit)
+		{
+			string folder = Sample.CopyWorkspace();
+			using (LibraryFrameWnd frame = Sample.Open(folder, "Sample"))
+			{
+				frame.Show();
+				edit(((TableDefEditControl)DetailViewTests.Select(frame, "Pumping", "FlowCurve")).Grid);
+				Assert.EndsWith("*", frame.Text);
+				Assert.True(frame.CommandRouter.Execute("FileSave"));
+			}
+			return Regex.Matches(File.ReadAllText(Path.Combine(folder, "Sample", "Library.xml")), "<Row X=\"(\\d+)\" Y=\"(\\d+)\"")
+				.Cast<Match>().Select(m => m.Groups[1] + "/" + m.Groups[2]).ToArray();
+		}
+
+		[Fact]
+		public void ARowTypedIntoTheNewRowIsKeptAndSaved()
+		{
+			Assert.Equal(new[] { "0/0", "50/120", "100/180", "150/200" }, EditTableAndSave(delegate(DataGridView grid)
+			{
+				EnterCell(grid, 3, 0, "150");
+				EnterCell(grid, 3, 1, "200");
+			}));
+		}
+
+		[Fact]
+		public void ARowDeletedWithTheDeleteKeyMarksTheDocumentModifiedAndIsNotSaved()
+		{
+			Assert.Equal(new[] { "0/0", "100/180" }, EditTableAndSave(delegate(DataGridView grid)
+			{
+				grid.ClearSelection();
+				grid.Rows[1].Selected = true;
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Delete) });
+			}));
 		}
 	}
 }

@@ -35,20 +35,35 @@ namespace QuataTro.UI.Controller
 
 	/// <summary>
 	/// Edits the rows of a table definition; a cell edit that changes its value is one undoable change of the
-	/// document, a deleted row marks it modified.
+	/// document, a row typed into the append row (marked *) or deleted with the Delete key marks it modified.
+	/// The grid holds its own cells and rows, with each row's table row as its Tag, as Mono's grid loses rows
+	/// typed into the new row of a bound list and doesn't tell of the rows it deletes.
 	/// </summary>
 	public class TableDefEditControl : UserControl
 	{
 		private DataGridView m_Grid = new DataGridView();
 		private IDocument m_Document;
+		private BindingList<TableRow> m_Rows;
 		private object m_OldValue;
 
 		public TableDefEditControl()
 		{
 			m_Grid.Dock = DockStyle.Fill;
-			m_Grid.CellBeginEdit += delegate(object s, DataGridViewCellCancelEventArgs e) { m_OldValue = Property(e.ColumnIndex).GetValue(m_Grid.Rows[e.RowIndex].DataBoundItem); };
+			m_Grid.AllowUserToAddRows = false;
+			m_Grid.AllowUserToDeleteRows = false;
+			m_Grid.CellBeginEdit += delegate(object s, DataGridViewCellCancelEventArgs e) { m_OldValue = m_Grid[e.ColumnIndex, e.RowIndex].Value; };
 			m_Grid.CellEndEdit += Grid_CellEndEdit;
-			m_Grid.UserDeletedRow += delegate { Modified(null); };
+			m_Grid.KeyDown += delegate(object s, KeyEventArgs e)
+			{
+				if (e.KeyCode != Keys.Delete || m_Grid.IsCurrentCellInEditMode)
+					return;
+				foreach (DataGridViewRow row in m_Grid.SelectedRows.Cast<DataGridViewRow>().Where(r => r.Tag != null).ToArray())
+				{
+					m_Rows.Remove((TableRow)row.Tag);
+					m_Grid.Rows.Remove(row);
+					Modified(null);
+				}
+			};
 			Controls.Add(m_Grid);
 		}
 
@@ -58,26 +73,39 @@ namespace QuataTro.UI.Controller
 
 		public void ClearDataSource()
 		{
-			m_Grid.DataSource = null;
+			m_Grid.Rows.Clear();
 		}
 
 		public void FillDataGrid(ITableDef target)
 		{
-			m_Grid.DataSource = ((TableDef)target).Rows;
-		}
-
-		private PropertyDescriptor Property(int column)
-		{
-			return TypeDescriptor.GetProperties(typeof(TableRow))[m_Grid.Columns[column].DataPropertyName];
+			m_Rows = ((TableDef)target).Rows;
+			foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(typeof(TableRow)))
+				m_Grid.Columns[m_Grid.Columns.Add(property.Name, property.Name)].CellTemplate.ValueType = property.PropertyType;
+			foreach (TableRow row in m_Rows)
+				m_Grid.Rows[m_Grid.Rows.Add(row.X, row.Y)].Tag = row;
+			m_Grid.Rows[m_Grid.Rows.Add()].HeaderCell.Value = "*";
 		}
 
 		private void Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
 		{
-			object row = m_Grid.Rows[e.RowIndex].DataBoundItem;
-			PropertyDescriptor property = Property(e.ColumnIndex);
-			object newValue = property.GetValue(row);
+			DataGridViewRow gridRow = m_Grid.Rows[e.RowIndex];
+			PropertyDescriptor property = TypeDescriptor.GetProperties(typeof(TableRow))[e.ColumnIndex];
+			object newValue = gridRow.Cells[e.ColumnIndex].Value;
 			if (Equals(m_OldValue, newValue))
 				return;
+			TableRow row = gridRow.Tag as TableRow;
+			if (row == null)
+			{
+				gridRow.Tag = row = new TableRow();
+				property.SetValue(row, newValue);
+				gridRow.SetValues(row.X, row.Y);
+				gridRow.HeaderCell.Value = null;
+				m_Grid.Rows[m_Grid.Rows.Add()].HeaderCell.Value = "*";
+				m_Rows.Add(row);
+				Modified(null);
+				return;
+			}
+			property.SetValue(row, newValue);
 			Modified(UndoRecord_PropertyChange.Step(row, property, m_OldValue, newValue));
 		}
 
