@@ -59,8 +59,8 @@ namespace QuataTro.UI.Library
 			string version = m_LibContainer.ProductVersion;
 			foreach (string ver in versions) 
 			{
-				// Uses ordinal string comparison, so "10.0" counts as older than "9.0".
-				if (ver.CompareTo(version) > 0) 
+				// Versions compare by their numbers, so "10.0" counts as newer than "9.0".
+				if (CompareVersions(ver, version) > 0) 
 				{
 					m_NewerVersions.Add(ver);
 				}
@@ -75,7 +75,7 @@ namespace QuataTro.UI.Library
 						version = lib.ProductVersion;
 						foreach (string ver in versions) 
 						{
-							if (ver.CompareTo(version) > 0) 
+							if (CompareVersions(ver, version) > 0) 
 							{
 								// Contains stops duplicates when a version is newer than both the
 								// container and a required library.
@@ -117,6 +117,19 @@ namespace QuataTro.UI.Library
 			{
 				m_UpgradeVersion = value;
 			}
+		}
+
+		/// <summary>
+		/// Compares two versions by their numbers; text that is no version compares as text.
+		/// </summary>
+		internal static int CompareVersions(string a, string b)
+		{
+			Version va, vb;
+			if (Version.TryParse(a, out va) && Version.TryParse(b, out vb))
+			{
+				return va.CompareTo(vb);
+			}
+			return String.Compare(a, b);
 		}
 
 		internal string[] NewerVersions

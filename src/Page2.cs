@@ -262,10 +262,9 @@ namespace QuataTro.UI.Library
                     string latestVersion = comboBoxVersion.Items[0].ToString();
                     foreach ( String ver in comboBoxVersion.Items )
                     {
-                        // This is an ordinal string comparison, not a numeric one, so "10.0" sorts
-                        // before "9.0". The same rule picks the latest version in the other places
-                        // too.
-                        if ( String.Compare(ver, latestVersion) > 0 )
+                        // Versions compare by their numbers, so "10.0" is later than "9.0". The
+                        // same rule picks the latest version in the other places too.
+                        if ( LibraryUpgradeWizard.CompareVersions(ver, latestVersion) > 0 )
                             latestVersion = ver;
                     }
 
@@ -298,7 +297,7 @@ namespace QuataTro.UI.Library
                     string latestVersion = comboBoxVersion.Items[0].ToString();
                     foreach (String ver in comboBoxVersion.Items)
                     {
-                            if (String.Compare(ver, latestVersion) > 0)
+                            if (LibraryUpgradeWizard.CompareVersions(ver, latestVersion) > 0)
                             latestVersion = ver;
                     }
 
@@ -523,9 +522,13 @@ namespace QuataTro.UI.Library
 
                 if (comboBoxVersion.Items.Count > 0)
                 {
-                    // Picks the last item of the sorted list, which is the highest by the combo's
-                    // string order. The list is left unchanged when it is empty.
-                    comboBoxVersion.SelectedIndex = comboBoxVersion.Items.Count - 1;
+                    // Picks the highest version by its numbers. The list is left unchanged when
+                    // it is empty.
+                    int latest = comboBoxVersion.Items.Count - 1;
+                    for (int i = 0; i < comboBoxVersion.Items.Count; i++)
+                        if (LibraryUpgradeWizard.CompareVersions(comboBoxVersion.Items[i].ToString(), comboBoxVersion.Items[latest].ToString()) > 0)
+                            latest = i;
+                    comboBoxVersion.SelectedIndex = latest;
                 }
 		}
 
@@ -613,7 +616,7 @@ namespace QuataTro.UI.Library
 				string latestVersion = comboBoxVersion.Items[0].ToString();
 				foreach ( String ver in comboBoxVersion.Items )
 				{
-					if ( String.Compare(ver, latestVersion) > 0 )
+					if ( LibraryUpgradeWizard.CompareVersions(ver, latestVersion) > 0 )
 						latestVersion = ver;
 				}
 

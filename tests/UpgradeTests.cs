@@ -68,7 +68,7 @@ namespace QuataTro.UI.Library.Tests
 		}
 
 		[Fact]
-		public void VersionsCompareAsOrdinalStrings()
+		public void VersionsCompareByTheirNumbers()
 		{
 			string root = NewInstall(false);
 			foreach (string v in new[] { "9.0", "10.0" })
@@ -79,7 +79,7 @@ namespace QuataTro.UI.Library.Tests
 			LibraryContainer container = new LibraryContainer(new HostSystem(root), "L");
 			container.LibraryType = ComponentType.ctPhysical;
 			container.Application = "MarkVIe";
-			foreach (string[] c in new[] { new[] { "9.0", "NoNewerVersionsPage" }, new[] { "10.0", "SelectNewerVersionPage" } })
+			foreach (string[] c in new[] { new[] { "9.0", "SelectNewerVersionPage" }, new[] { "10.0", "NoNewerVersionsPage" } })
 			{
 				container.ProductVersion = c[0];
 				Assert.Equal(c[1], new LibraryUpgradeWizardIntroPage(new LibraryUpgradeWizard(container)).NextPageName);
