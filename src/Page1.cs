@@ -170,9 +170,8 @@ namespace QuataTro.UI.Library
 				}
 				try
 				{
-					// The blank check runs on the untrimmed text, so a name of only spaces passes
-					// here and is stored as an empty string.
-					if (textBoxName.Text == "")
+					// The blank check runs on the trimmed text, so a name of only spaces is blank.
+					if (textBoxName.Text.Trim() == "")
 					{
 						throw new GEException (ExceptionResources.BlankName);
 					}
