@@ -657,6 +657,7 @@ namespace QuataTro.UI.Library
 						((IMultiProductComponentDescriptor)Descriptor).SetVersions (product);
 
                         ProductSubType = System.IO.Path.GetFileName(product.ProductDirectory);
+                        Descriptor.SubType = ProductSubType;
                         LibraryContainer.LibrarySubType = System.IO.Path.GetFileName(product.ProductDirectory);
 
 						bFirst = false;
