@@ -184,6 +184,7 @@ namespace QuataTro.UI.Library
 
 			}
 
+			dialog.Dispose();
 			// Null when the dialog was cancelled.
 			return urm;
 		}
@@ -487,6 +488,7 @@ namespace QuataTro.UI.Library
 				// unchecks them first.
 				m_OptionalLibrariesListBox.Items.Add(path, CheckState.Checked);
 			}
+			openFileDialog.Dispose();
 		}
 		#endregion
 	}
