@@ -71,7 +71,7 @@ namespace QuataTro.UI.Library.Tests
 		public void VersionsCompareByTheirNumbers()
 		{
 			string root = NewInstall(false);
-			foreach (string v in new[] { "9.0", "10.0" })
+			foreach (string v in new[] { "9.0", "9.5", "10.0" })
 			{
 				Directory.CreateDirectory(Path.Combine(root, "MarkVIe", v));
 				File.WriteAllText(Path.Combine(root, "MarkVIe", v, "Product.xml"), "<Product />");
@@ -83,6 +83,14 @@ namespace QuataTro.UI.Library.Tests
 			{
 				container.ProductVersion = c[0];
 				Assert.Equal(c[1], new LibraryUpgradeWizardIntroPage(new LibraryUpgradeWizard(container)).NextPageName);
+			}
+			container.ProductVersion = "9.0";
+			LibraryUpgradeWizard wizard = new LibraryUpgradeWizard(container);
+			using (LibraryUpgradeWizardSelectNewerVersionPage page = new LibraryUpgradeWizardSelectNewerVersionPage(wizard))
+			{
+				page.CreateControl();
+				page.OnNextPage();
+				Assert.Equal("10.0", wizard.UpgradeVersion);
 			}
 		}
 

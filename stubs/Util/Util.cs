@@ -254,7 +254,8 @@ namespace QuataTro.Util
 		}
 
 		/// <summary>
-		/// The names of a folder's subfolders in ordinal order; none when the folder is missing.
+		/// The names of a folder's subfolders, versions in the order of their numbers and other names in
+		/// ordinal order; none when the folder is missing.
 		/// </summary>
 		internal static List<string> FolderNames(string dir)
 		{
@@ -262,7 +263,11 @@ namespace QuataTro.Util
 			if (dir != null && Directory.Exists(dir))
 				foreach (string sub in Directory.GetDirectories(dir))
 					names.Add(Path.GetFileName(sub));
-			names.Sort(StringComparer.Ordinal);
+			names.Sort(delegate(string a, string b)
+			{
+				Version va, vb;
+				return Version.TryParse(a, out va) && Version.TryParse(b, out vb) ? va.CompareTo(vb) : String.CompareOrdinal(a, b);
+			});
 			return names;
 		}
 	}
