@@ -221,7 +221,7 @@ namespace QuataTro.UI.Library
 
 		private Button m_AddLibraryButton;
 		private ISystem m_System;
-		private ILibraryContainer m_LibaryContainer;
+		private ILibraryContainer m_LibraryContainer;
 		#endregion
 
 		#region Constructors.
@@ -230,13 +230,13 @@ namespace QuataTro.UI.Library
 		{
 			if (libraryContainer == null)
 			{
-				throw new ArgumentNullException("libaryContainer");
+				throw new ArgumentNullException("libraryContainer");
 			}
 			
 			// store member variables
-			m_LibaryContainer = libraryContainer;
+			m_LibraryContainer = libraryContainer;
 			
-			m_System = ((ISystemComponent)m_LibaryContainer).TheSystem;
+			m_System = ((ISystemComponent)m_LibraryContainer).TheSystem;
 			// The container must belong to a system; the library lookups below depend on it.
 			if (m_System == null)
 			{
@@ -395,9 +395,9 @@ namespace QuataTro.UI.Library
 		private void PopulateOptionalLibraries()
 		{
 			int i = 0;
-			ILibraryInfo[] infoArray = m_LibaryContainer.Libraries.GetLibraryInfo();
-			System.Collections.ArrayList requiredlibexts = m_LibaryContainer.RequiredLibraries;
-			System.Collections.ArrayList optionallibexts = m_LibaryContainer.OptionalLibraries;
+			ILibraryInfo[] infoArray = m_LibraryContainer.Libraries.GetLibraryInfo();
+			System.Collections.ArrayList requiredlibexts = m_LibraryContainer.RequiredLibraries;
+			System.Collections.ArrayList optionallibexts = m_LibraryContainer.OptionalLibraries;
 
 			if (optionallibexts==null)
 			{
@@ -410,7 +410,7 @@ namespace QuataTro.UI.Library
         
         // The item is the product definition path joined with the configured name, while the
         // checked test below compares against the bare name.
-        i = m_OptionalLibrariesListBox.Items.Add(System.IO.Path.Combine(((IVersionedComponent)m_LibaryContainer).ProductDefinitionPath, libInfo.Name));
+        i = m_OptionalLibrariesListBox.Items.Add(System.IO.Path.Combine(((IVersionedComponent)m_LibraryContainer).ProductDefinitionPath, libInfo.Name));
 
 				foreach (ILibraryInfo info in infoArray)
 				{

@@ -164,29 +164,29 @@ namespace QuataTro.UI.Library
 
 		public Control CreateProgramDefGrid(SoftwareDetailView detailView, ASS.IProgramDef prog)
 		{
-			VariableDataGrid topUserBocksGrid = null;
-			topUserBocksGrid = new VariableDataGrid(typeof(ASS.ITopUserBlock), this.m_ParentFrame.ComponentDoc, null, "TopUserBlock");
+			VariableDataGrid topUserBlocksGrid = null;
+			topUserBlocksGrid = new VariableDataGrid(typeof(ASS.ITopUserBlock), this.m_ParentFrame.ComponentDoc, null, "TopUserBlock");
 			// Period and ExecutionLimit are removed before Items is set, so they are never shown
 			// for library top blocks.
-			topUserBocksGrid.RemoveColumn("Period");
-			topUserBocksGrid.RemoveColumn("ExecutionLimit");
+			topUserBlocksGrid.RemoveColumn("Period");
+			topUserBlocksGrid.RemoveColumn("ExecutionLimit");
 			
-			detailView.SetDetailView(topUserBocksGrid, true);
+			detailView.SetDetailView(topUserBlocksGrid, true);
 					
-			topUserBocksGrid.AllowAddNewRow = false;
-			topUserBocksGrid.Items = prog.Blocks;
+			topUserBlocksGrid.AllowAddNewRow = false;
+			topUserBlocksGrid.Items = prog.Blocks;
 
 			// Access for these columns is set after Items is assigned.
-			topUserBocksGrid.ColumnSetAccess("ExecutionIndex", true);
-			topUserBocksGrid.ColumnSetAccess("Name",true);
-			topUserBocksGrid.ColumnSetAccess("Description", true);
+			topUserBlocksGrid.ColumnSetAccess("ExecutionIndex", true);
+			topUserBlocksGrid.ColumnSetAccess("Name",true);
+			topUserBlocksGrid.ColumnSetAccess("Description", true);
 
 			//Hook into field changing event handler
-			topUserBocksGrid.ValueChanged += new PropertyEditorValueChangedHandler(this.OnTopUserBlockGridValueChanged);
+			topUserBlocksGrid.ValueChanged += new PropertyEditorValueChangedHandler(this.OnTopUserBlockGridValueChanged);
 
-			topUserBocksGrid.PropertyGrid = detailView.Host.PropertyGrid;
+			topUserBlocksGrid.PropertyGrid = detailView.Host.PropertyGrid;
 
-			return topUserBocksGrid;
+			return topUserBlocksGrid;
 		}
 		
 		//

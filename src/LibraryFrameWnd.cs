@@ -92,7 +92,7 @@ namespace QuataTro.UI.Library
 		private VariableGridWindow m_VariableGridWindow;
 		private System.Windows.Forms.MenuItem m_RestorePasswordProtection;
 		protected ISoftwareDetailViewFactory m_DetailViewFactory;
-		private bool m_WarningUserAboutOnDiskModifification = false;
+		private bool m_WarningUserAboutOnDiskModification = false;
 		private Finder m_Finder;
 
 		public ISoftwareDetailViewFactory DetailViewFactory
@@ -351,11 +351,11 @@ namespace QuataTro.UI.Library
 			// We may be called more than once because the file was changed a few
 			// times and returned back to the current time before we had a chance
 			// to run here. So we better protect ourselves from multiple calls.
-			if (!m_WarningUserAboutOnDiskModifification)
+			if (!m_WarningUserAboutOnDiskModification)
 			{
 				// While the message box is open, further change notifications skip the warning.
 				// The finally clause resets the flag even if showing the box throws.
-				m_WarningUserAboutOnDiskModifification = true;
+				m_WarningUserAboutOnDiskModification = true;
 				try
 				{
 					// The warning appears only if the file's current write time differs from the
@@ -377,7 +377,7 @@ namespace QuataTro.UI.Library
 				}
 				finally
 				{
-					m_WarningUserAboutOnDiskModifification = false;
+					m_WarningUserAboutOnDiskModification = false;
 				}
 			}
 		}
