@@ -81,14 +81,14 @@ namespace QuataTro.UI.Library
 
 					bool found = false;
 					bool foundin = false;
-					ArrayList lll;
+					ArrayList requiredLibraries;
 					// Function libraries are compared by file name without extension, so a checked
 					// entry at a different path but with the same name counts as already present.
 					foreach (string s in libraryContainer.Libraries.GetFunctionLibaries())
 					{
-						lll=libraryContainer.RequiredLibraries;
+						requiredLibraries=libraryContainer.RequiredLibraries;
 						foundin = false;
-						foreach (IBlockLibraryInfo i in lll)
+						foreach (IBlockLibraryInfo i in requiredLibraries)
 						{
 							if (Path.GetFileNameWithoutExtension(i.Name) == s)
 							{

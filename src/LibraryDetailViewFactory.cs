@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Collections;
 using System.Windows.Forms;
-using ASS = QuataTro.Automation;
+using AutomationInterfaces = QuataTro.Automation;
 using QuataTro.Util;
 using QuataTro.UI.Controller;
 using QuataTro.UI.SoftwareTree;
@@ -26,26 +26,26 @@ namespace QuataTro.UI.Library
 		/// Any existing table definition editor is cleared and disposed and a fresh one is always
 		/// created for the target.
 		/// </summary>
-		public Control CreateTableDefEditor(SoftwareDetailView detailView, ASS.ITableDef target)
+		public Control CreateTableDefEditor(SoftwareDetailView detailView, AutomationInterfaces.ITableDef target)
 		{
 			//
 			// Add the tabledef grid
-			TableDefEditControl c_TableDefEditControl = null;
+			TableDefEditControl tableDefEditControl = null;
 			if(detailView.DetailView != null && detailView.DetailView is TableDefEditControl)
 			{
-				c_TableDefEditControl =  (TableDefEditControl)detailView.DetailView;
-				c_TableDefEditControl.Text = "";
+				tableDefEditControl =  (TableDefEditControl)detailView.DetailView;
+				tableDefEditControl.Text = "";
 				// ArgumentException from clearing is only traced so that disposal and rebuilding
 				// still go ahead.
 				try
 				{
-					c_TableDefEditControl.ClearDataSource();
+					tableDefEditControl.ClearDataSource();
 				}
 				catch(ArgumentException argumentException)
 				{
 					GeTrace.WriteLine(string.Format("Exception while clearing TableDef Datasource: {0}", argumentException.Message));
 				}
-				c_TableDefEditControl.Dispose();
+				tableDefEditControl.Dispose();
 			}
 			else
 			{
@@ -53,14 +53,14 @@ namespace QuataTro.UI.Library
 				// disposed here.
 				detailView.CloseDetailView();
 			}
-			c_TableDefEditControl = new TableDefEditControl();
-			c_TableDefEditControl.Document = detailView.Host.Document;
-			c_TableDefEditControl.PropertyGrid = detailView.Host.PropertyGrid;
-			c_TableDefEditControl.FillDataGrid(target);
-			return c_TableDefEditControl;
+			tableDefEditControl = new TableDefEditControl();
+			tableDefEditControl.Document = detailView.Host.Document;
+			tableDefEditControl.PropertyGrid = detailView.Host.PropertyGrid;
+			tableDefEditControl.FillDataGrid(target);
+			return tableDefEditControl;
 		}
 
-		public Control CreateProgramVariableGrid(SoftwareDetailView detailView, ASS.IProgram prog, Object var)
+		public Control CreateProgramVariableGrid(SoftwareDetailView detailView, AutomationInterfaces.IProgram prog, Object var)
 		{
 			return null;
 		}
@@ -69,16 +69,16 @@ namespace QuataTro.UI.Library
 		/// User block definitions and instances get the same pin grid; rows can be added and
 		/// removed through the block's AddSymbol and RemoveSymbol.
 		/// </summary>
-		public Control CreateUserBlockVariableGrid(SoftwareDetailView detailView, ASS.IUserBlock block, Object var)
+		public Control CreateUserBlockVariableGrid(SoftwareDetailView detailView, AutomationInterfaces.IUserBlock block, Object var)
 		{
 			VariableDataGrid varGrid = null;
-			if(block is ASS.IUserBlockDef)
+			if(block is AutomationInterfaces.IUserBlockDef)
 			{
-				varGrid = new VariableDataGrid(typeof(ASS.IPinVariable), this.m_ParentFrame.ComponentDoc, null,"PinVariable");
+				varGrid = new VariableDataGrid(typeof(AutomationInterfaces.IPinVariable), this.m_ParentFrame.ComponentDoc, null,"PinVariable");
 			}
 			else
 			{
-				varGrid = new VariableDataGrid(typeof(ASS.IPinVariable), this.m_ParentFrame.ComponentDoc, null,"PinVariable");
+				varGrid = new VariableDataGrid(typeof(AutomationInterfaces.IPinVariable), this.m_ParentFrame.ComponentDoc, null,"PinVariable");
 			}
 
 			// The grid is placed in the detail view before callbacks and Items are set.
@@ -103,10 +103,10 @@ namespace QuataTro.UI.Library
 		/// <summary>
 		/// Pins of ordinary blocks are read-only in count: no new rows and no cut.
 		/// </summary>
-		public Control CreateBlockVariableGrid(SoftwareDetailView detailView, ASS.IBlock block, Object var)
+		public Control CreateBlockVariableGrid(SoftwareDetailView detailView, AutomationInterfaces.IBlock block, Object var)
 		{
 			VariableDataGrid varGrid = null;
-			varGrid = new VariableDataGrid(typeof(ASS.IPinVariable), this.m_ParentFrame.ComponentDoc, null,"PinVariable");
+			varGrid = new VariableDataGrid(typeof(AutomationInterfaces.IPinVariable), this.m_ParentFrame.ComponentDoc, null,"PinVariable");
 			detailView.SetDetailView(varGrid, true);
 			varGrid.AllowAddNewRow = false;
 			varGrid.AllowCut = false;
@@ -116,12 +116,12 @@ namespace QuataTro.UI.Library
 
 			// only show non-local pins
 			System.Collections.ArrayList symbols = new ArrayList();
-			foreach (ASS.ISymbol sym in block.SymbolList)
+			foreach (AutomationInterfaces.ISymbol sym in block.SymbolList)
 			{
-				ASS.IPinVariable pin = sym as ASS.IPinVariable;
+				AutomationInterfaces.IPinVariable pin = sym as AutomationInterfaces.IPinVariable;
 				// Only pins that are both local and hidden are left out; non-pin symbols are
 				// always shown.
-				if (pin != null && pin.Scope == ASS.Scope.Local  && pin.Visibility == ASS.PinVisibility.Hidden)
+				if (pin != null && pin.Scope == AutomationInterfaces.Scope.Local  && pin.Visibility == AutomationInterfaces.PinVisibility.Hidden)
 					continue;
 				symbols.Add(sym);
 			}
@@ -137,10 +137,10 @@ namespace QuataTro.UI.Library
 		/// Attribute rows are added and removed through the attribute list's own AddSymbol and
 		/// RemoveSymbol.
 		/// </summary>
-		public Control CreateAttributesGrid(SoftwareDetailView detailView, ASS.IUserAttributeList attrlist, Object attr)
+		public Control CreateAttributesGrid(SoftwareDetailView detailView, AutomationInterfaces.IUserAttributeList attrlist, Object attr)
 		{
 			VariableDataGrid varGrid = null;
-			varGrid = new VariableDataGrid(typeof(ASS.IAttribute), this.m_ParentFrame.ComponentDoc, null,"UserAttribute");
+			varGrid = new VariableDataGrid(typeof(AutomationInterfaces.IAttribute), this.m_ParentFrame.ComponentDoc, null,"UserAttribute");
 			detailView.SetDetailView(varGrid, true);
 			VariableDataGrid.CreateNewObjectHandler createCallback = new VariableDataGrid.CreateNewObjectHandler(attrlist.AddSymbol);
 			varGrid.CreateNewObjectCallback = createCallback;
@@ -157,15 +157,15 @@ namespace QuataTro.UI.Library
 			return varGrid;
 		}
 
-		public Control CreateProgramGrid(SoftwareDetailView detailView, ASS.IProgram prog)
+		public Control CreateProgramGrid(SoftwareDetailView detailView, AutomationInterfaces.IProgram prog)
 		{
 			return null;
 		}
 
-		public Control CreateProgramDefGrid(SoftwareDetailView detailView, ASS.IProgramDef prog)
+		public Control CreateProgramDefGrid(SoftwareDetailView detailView, AutomationInterfaces.IProgramDef prog)
 		{
 			VariableDataGrid topUserBlocksGrid = null;
-			topUserBlocksGrid = new VariableDataGrid(typeof(ASS.ITopUserBlock), this.m_ParentFrame.ComponentDoc, null, "TopUserBlock");
+			topUserBlocksGrid = new VariableDataGrid(typeof(AutomationInterfaces.ITopUserBlock), this.m_ParentFrame.ComponentDoc, null, "TopUserBlock");
 			// Period and ExecutionLimit are removed before Items is set, so they are never shown
 			// for library top blocks.
 			topUserBlocksGrid.RemoveColumn("Period");
@@ -207,10 +207,10 @@ namespace QuataTro.UI.Library
 			//first check properties that are modifiable,  these only have create value object editors
 			foreach(Object obj in objToEdit)
 			{
-				if(!(obj is ASS.IModifiable))
+				if(!(obj is AutomationInterfaces.IModifiable))
 					continue;
-				ASS.PropertyModifiableInfo retVal = ((ASS.IModifiable)obj).GetPropertyModifiableInfo(propertyName, false);
-				if(retVal != null && retVal.Modifiable == ASS.Modifiable.ReadOnly)
+				AutomationInterfaces.PropertyModifiableInfo retVal = ((AutomationInterfaces.IModifiable)obj).GetPropertyModifiableInfo(propertyName, false);
+				if(retVal != null && retVal.Modifiable == AutomationInterfaces.Modifiable.ReadOnly)
 				{
 					propEditor = null; //default editor
 					return propEditor;
@@ -226,22 +226,22 @@ namespace QuataTro.UI.Library
 				
 				// No single root list: the browser starts from the global symbol lists of every
 				// user block in every user library.
-				ASS.ISymbolList[] symContainerList = null;   //no root symbollist right now
+				AutomationInterfaces.ISymbolList[] symContainerList = null;   //no root symbollist right now
 				//for a library's pin connection, we need a list of all symbol lists in user blocks in all libraries
 				System.Collections.ArrayList symListList = new ArrayList();
-				foreach (ASS.IBlockLibrary blockLibrary in this.m_ParentFrame.LibraryContainer.Libraries)
+				foreach (AutomationInterfaces.IBlockLibrary blockLibrary in this.m_ParentFrame.LibraryContainer.Libraries)
 				{
-					if (blockLibrary is ASS.IUserBlockLibrary)
+					if (blockLibrary is AutomationInterfaces.IUserBlockLibrary)
 					{
-						ASS.IUserBlockLibrary userLibrary = blockLibrary as ASS.IUserBlockLibrary;
-						foreach (ASS.IBlock userBlock in userLibrary.UserBlocks)
+						AutomationInterfaces.IUserBlockLibrary userLibrary = blockLibrary as AutomationInterfaces.IUserBlockLibrary;
+						foreach (AutomationInterfaces.IBlock userBlock in userLibrary.UserBlocks)
 						{
-							ASS.ISymbolList sym = userBlock.SymbolList.GlobalList;
+							AutomationInterfaces.ISymbolList sym = userBlock.SymbolList.GlobalList;
 							// Each global list is named after its user block so the browser can
 							// label it.
-							if (sym is ASS.IBrowseListName)
+							if (sym is AutomationInterfaces.IBrowseListName)
 							{
-								((ASS.IBrowseListName)sym).Name = userBlock.Name;
+								((AutomationInterfaces.IBrowseListName)sym).Name = userBlock.Name;
 							}
 							symListList.Add(userBlock.SymbolList.GlobalList);
 						}
@@ -249,10 +249,10 @@ namespace QuataTro.UI.Library
 					}
 
 				}
-				symContainerList = new ASS.ISymbolList[symListList.Count];
+				symContainerList = new AutomationInterfaces.ISymbolList[symListList.Count];
 				symListList.CopyTo(symContainerList);
 
-				IBrowse lVariableBrowser = new Util.Generics.BrowserProxy<ASS.IControllerVariable, ASS.ISymbolList>(symContainerList);
+				IBrowse lVariableBrowser = new Util.Generics.BrowserProxy<AutomationInterfaces.IControllerVariable, AutomationInterfaces.ISymbolList>(symContainerList);
 
 				// Browsing starts at the block lists themselves, with no enclosing root node, and
 				// allows a single choice only.

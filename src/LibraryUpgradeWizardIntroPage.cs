@@ -47,10 +47,9 @@ namespace QuataTro.UI.Library
 		{
 			get
 			{
-				QuataTro.Util.Wizard wizard=this.m_Wizard as LibraryUpgradeWizard;
-				LibraryUpgradeWizard toolboxWizard=wizard as LibraryUpgradeWizard;			
+				LibraryUpgradeWizard wizard=this.m_Wizard as LibraryUpgradeWizard;
 
-				if(toolboxWizard.NewerVersions.GetLength(0) == 0)
+				if(wizard.NewerVersions.GetLength(0) == 0)
 					return "NoNewerVersionsPage";
 
 				return "SelectNewerVersionPage";
