@@ -35,7 +35,7 @@ namespace QuataTro.UI.Library
 		/// </summary>
 		public static IUndoRecordMultiple DoLibraryBrowserDialog(ILibraryContainer libraryContainer, Form parentForm, string message)
 		{
-			UndoRecord_Multiple urm = null;;
+			UndoRecord_Multiple urm = null;
 
 			// these variables are used in the loop that performs setting the libraries, so declare them here.
 			IBlockLibrary newLibrary = null;
@@ -127,7 +127,7 @@ namespace QuataTro.UI.Library
 										// library back at its old position.
 										int index = libraryContainer.Libraries.IndexOf(newLibrary);
 										libraryContainer.Libraries.Remove(newLibrary);
-										urrLRemove = new UndoRecord_ListRemove((string)ControllerUIResources.RemoveReference,
+										urrLRemove = new UndoRecord_ListRemove(ControllerUIResources.RemoveReference,
 											newLibrary, libraryContainer.Libraries, index, ChangeEffectLevel.Instance, null, null);
 										urm.UndoRecords.Add(urrLRemove);
 									}
@@ -160,7 +160,7 @@ namespace QuataTro.UI.Library
 							try
 							{
 								newLibrary = libraryContainer.Libraries.Reference(s);
-								urrLAdd = new UndoRecord_ListAdd((string)ControllerUIResources.AddReference,
+								urrLAdd = new UndoRecord_ListAdd(ControllerUIResources.AddReference,
 									newLibrary, libraryContainer.Libraries, null, null, ChangeEffectLevel.Instance);
 								urm.UndoRecords.Add(urrLAdd);
 							}

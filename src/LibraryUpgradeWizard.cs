@@ -68,7 +68,7 @@ namespace QuataTro.UI.Library
 
 			// Also offer versions later than those of the required libraries.
 
-					foreach (IBlockLibrary lib in (IEnumerable)m_LibContainer.Libraries )
+					foreach (IBlockLibrary lib in m_LibContainer.Libraries )
 					{	
 					if (lib != null &&lib.LibType == LibraryType.ltRequired)
 					{

@@ -205,7 +205,7 @@ namespace QuataTro.UI.Library
 									 MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
 					// Clears the wizard's container so later pages do not see a library from a
 					// failed attempt.
-					LibraryContainer = (ILibraryContainer) null;
+					LibraryContainer = null;
 					return false;
 				}
 			}
