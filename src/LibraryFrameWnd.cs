@@ -1506,8 +1506,8 @@ namespace QuataTro.UI.Library
 		{
 			get
 			{
-				IVectorableUI index = SoftwareControl as IVectorableUI;
-				return index.CurrentLocation;
+				IVectorableUI vectorable = SoftwareControl as IVectorableUI;
+				return vectorable.CurrentLocation;
 			}
 		}
 

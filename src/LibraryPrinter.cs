@@ -141,37 +141,37 @@ namespace QuataTro.UI.Library
 			/// </summary>
 			public void OnUpdateFooterContent(object sender,EventArgs e)
 				{
-					PrintGenericDialog PrintContext = sender as PrintGenericDialog;
-					if (PrintContext == null) return;
-					PrintContext.Footer.Title="";
-					PrintContext.Footer.BuildMajorRevision="";
-					PrintContext.Footer.BuildMinorRevision="";
+					PrintGenericDialog dlgPrint = sender as PrintGenericDialog;
+					if (dlgPrint == null) return;
+					dlgPrint.Footer.Title="";
+					dlgPrint.Footer.BuildMajorRevision="";
+					dlgPrint.Footer.BuildMinorRevision="";
 					// On every page but the last, the continuation shows the next sheet number,
 					// e.g. after sheet 0004 it reads "0005".
-					if(!PrintContext.Manager.IsLastPage)
+					if(!dlgPrint.Manager.IsLastPage)
 					{
-						PrintContext.Footer.Continued = string.Format("{0:0000}",PrintContext.Footer.LastPagePrinted.PageNumber+1);
+						dlgPrint.Footer.Continued = string.Format("{0:0000}",dlgPrint.Footer.LastPagePrinted.PageNumber+1);
 					}
 					else
 					{
-						PrintContext.Footer.Continued = "";
+						dlgPrint.Footer.Continued = "";
 					}
-					PrintContext.Footer.Customer=m_Libraries.TheSystem.CustomerName;
-					PrintContext.Footer.DMNumber="";
-					PrintContext.Footer.DWG="";
-					PrintContext.Footer.Engineer="";
-					PrintContext.Footer.LastModified=m_Libraries.DocumentModificationTime.ToString();
-					PrintContext.Footer.MachineSize="";
-					PrintContext.Footer.ModuleRevision="";
-					PrintContext.Footer.PrintDate=System.DateTime.Now.ToString();
-					PrintContext.Footer.ProcessApplication="";
-					PrintContext.Footer.Requisition="";
-					PrintContext.Footer.SerialNumber="";
-					PrintContext.Footer.Sheet=string.Format("{0:0000}",PrintContext.Footer.LastPagePrinted.PageNumber);
-					PrintContext.Footer.ShopOrderNumber="";
-					PrintContext.Footer.Site=m_Libraries.TheSystem.Site;
-					PrintContext.Footer.Software="";
-					PrintContext.Footer.ToolboxRevision=System.Windows.Forms.Application.ProductVersion;
+					dlgPrint.Footer.Customer=m_Libraries.TheSystem.CustomerName;
+					dlgPrint.Footer.DMNumber="";
+					dlgPrint.Footer.DWG="";
+					dlgPrint.Footer.Engineer="";
+					dlgPrint.Footer.LastModified=m_Libraries.DocumentModificationTime.ToString();
+					dlgPrint.Footer.MachineSize="";
+					dlgPrint.Footer.ModuleRevision="";
+					dlgPrint.Footer.PrintDate=System.DateTime.Now.ToString();
+					dlgPrint.Footer.ProcessApplication="";
+					dlgPrint.Footer.Requisition="";
+					dlgPrint.Footer.SerialNumber="";
+					dlgPrint.Footer.Sheet=string.Format("{0:0000}",dlgPrint.Footer.LastPagePrinted.PageNumber);
+					dlgPrint.Footer.ShopOrderNumber="";
+					dlgPrint.Footer.Site=m_Libraries.TheSystem.Site;
+					dlgPrint.Footer.Software="";
+					dlgPrint.Footer.ToolboxRevision=System.Windows.Forms.Application.ProductVersion;
 				}
 		}
 
