@@ -122,9 +122,7 @@ namespace QuataTro.UI.Library
 		/// </summary>
 		public object SelectPropertyEditor(object[] dataObjects, string propertyName)
 		{
-			object editor = null;
-
-			return editor;
+			return null;
 		}
 
 		public override ISystemComponent LoadComponent(IErrorContext errorContext, object refer)
