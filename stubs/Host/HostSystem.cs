@@ -154,9 +154,10 @@ namespace QuataTro.Host
 		public LibContainerInfo GetLibraryInfo(string name)
 		{
 			ComponentType type = ComponentType.Library;
-			if (!m_Added.ContainsKey(name) && !File.Exists(FileOf(name)))
+			bool onDisk = File.Exists(FileOf(name));
+			if (!onDisk && !m_Added.ContainsKey(name))
 				throw new GEException(ExceptionResources.LibraryNotFound, name);
-			if (File.Exists(FileOf(name)))
+			if (onDisk)
 			{
 				try
 				{
